@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class InviteList : UserList
+{
+	public XMap<int, List<string>> mFuncNames = new XMap<int, List<string>>
+	{
+
+		{
+			22,
+			new List<string> { "ButtonInviteFighting" }
+		},
+
+		{
+			23,
+			new List<string> { "ButtonInviteFighting" }
+		}
+
+	};
+
+	public XMap<int, List<string>> mButtonNames = new XMap<int, List<string>>
+	{
+
+		{
+			22,
+			new List<string> { "邀请" }
+		},
+
+		{
+			23,
+			new List<string> { "邀请" }
+		}
+
+	};
+
+	private void Start()
+	{
+	}
+
+	private void Update()
+	{
+	}
+
+	/// <summary>
+	/// The func and button list arguments are ignored; names are always taken from the maps keyed
+	/// by type. A type other than 22 or 23 throws on lookup.
+	/// </summary>
+	public override void Create(SocialType type, CMD_G_FriendData friendData, bool bLine = true, List<string> funcNameList = null, List<string> buttonNameList = null)
+	{
+		base.Create(type, friendData, bLine, mFuncNames[(int)type], mButtonNames[(int)type]);
+	}
+
+	private void ButtonInviteFighting()
+	{
+		// The invite is refused locally when the friend is already in the room, so no message is
+		// sent.
+		if (TeamDuplicateData.mTeamRoomData.UserInRoom(mUserData.dwF_UID))
+		{
+			Toast.Show("玩家" + ChatMessage.GetUserName(mUserData.dwF_UID) + "已在您的房间里!");
+			return;
+		}
+		CMD_G_TeamDuplicateInvitePlayer cMD_G_TeamDuplicateInvitePlayer = default(CMD_G_TeamDuplicateInvitePlayer);
+		cMD_G_TeamDuplicateInvitePlayer.dwUserID = PlayerInfo.m_dwGameID;
+		cMD_G_TeamDuplicateInvitePlayer.dwFirendID = mUserData.dwF_UID;
+		cMD_G_TeamDuplicateInvitePlayer.iRoomID = WndInvite.mRoomID;
+		cMD_G_TeamDuplicateInvitePlayer.iSceneID = WndInvite.mSceneID;
+		cMD_G_TeamDuplicateInvitePlayer.iDifficulty = WndInvite.mDifficulty;
+		// The current list type is sent with the invite, since both type 22 and type 23 lists use
+		// this button.
+		cMD_G_TeamDuplicateInvitePlayer.iType = (int)mType;
+		byte[] buffer = Converter.Struct2Bytes(cMD_G_TeamDuplicateInvitePlayer);
+		HandleGameNetMessage.SendNetData(buffer, CMD_GAME.MAIN_G_TEAM_DUPLICATE, CMD_GAME.SUB_G_TEAMDUPLICATE_INVITEPLAYER);
+	}
+}

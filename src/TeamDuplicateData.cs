@@ -1,0 +1,88 @@
+using System;
+using UnityEngine;
+
+public class TeamDuplicateData : MonoBehaviour
+{
+	public static XMap<int, object> mScenesInfo = new XMap<int, object>();
+
+	public static XMap<int, object> mRoomList = new XMap<int, object>();
+
+	public static TeamRoomData mTeamRoomData = new TeamRoomData();
+
+	public static TeamRoomEnum mRoomState = TeamRoomEnum.NULL;
+
+	public static bool mAutoCheck = false;
+
+	public static TeamWindowEnum mWindowState
+	{
+		get
+		{
+			// The room-list window is checked before the room window, so if both exist the result
+			// is RoomList.
+			if ((UnityEngine.Object)MasterWnd.GetInstance<WndTeamDuplicate>() != (UnityEngine.Object)null)
+			{
+				return TeamWindowEnum.RoomList;
+			}
+			if ((UnityEngine.Object)MasterWnd.GetInstance<WndTeamRoom>() != (UnityEngine.Object)null)
+			{
+				return TeamWindowEnum.Room;
+			}
+			return TeamWindowEnum.NULL;
+		}
+	}
+
+	public static int mRewardCount
+	{
+		get
+		{
+			G_ValueRange gSC = default(G_ValueRange);
+			// Value range 1300's minimum is treated as the reward allowance. The remainder is
+			// clamped at zero once the player's fight count exceeds it.
+			ScriptInfo.GetValueRange(1300, ref gSC);
+			CMD_G_MasterData masterInfo = TownMain.GetMasterInfo();
+			int num = (int)gSC.fMinVal - masterInfo.iTeamDuplicateFightingTimes;
+			return (num >= 0) ? num : 0;
+		}
+	}
+
+
+	private void Start()
+	{
+	}
+
+	private void Update()
+	{
+	}
+
+	public static bool IsRoomExit(int id)
+	{
+		if (mRoomList.ContainsKey(id))
+		{
+			return true;
+		}
+		return false;
+	}
+
+	public static void CreateRoom(int sceneID, int difficulty)
+	{
+		CMD_G_TeamDuplicateCreateRoom cMD_G_TeamDuplicateCreateRoom = default(CMD_G_TeamDuplicateCreateRoom);
+		cMD_G_TeamDuplicateCreateRoom.dwUserID = PlayerInfo.m_dwGameID;
+		cMD_G_TeamDuplicateCreateRoom.iSceneID = sceneID;
+		cMD_G_TeamDuplicateCreateRoom.iDifficulty = difficulty;
+		byte[] buffer = Converter.Struct2Bytes(cMD_G_TeamDuplicateCreateRoom);
+		HandleGameNetMessage.SendNetData(buffer, CMD_GAME.MAIN_G_TEAM_DUPLICATE, CMD_GAME.SUB_G_TEAMDUPLICATE_CREATEROOM);
+		GuideArrow.Pause();
+	}
+
+	/// <summary>
+	/// This resets static state that would otherwise survive between sessions. mTeamRoomData is not
+	/// cleared here.
+	/// </summary>
+	public static void Destroy()
+	{
+		mScenesInfo.Clear();
+		mRoomList.Clear();
+		mRoomState = TeamRoomEnum.NULL;
+		mAutoCheck = false;
+	}
+}
