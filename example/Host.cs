@@ -1,0 +1,151 @@
+using System;
+using System.IO;
+using System.Text;
+using UnityEngine;
+
+/////////////////////////////////////////////////////
+// The host's part: the login answer of the server, the engine's frames and the player's hand.
+// Reads lines "click PATH" (e.g. "click Town/PanelUI/Button - Bag"), clicks that object, runs a
+// second of frames and prints what is on screen.
+/////////////////////////////////////////////////////
+public static class Host
+{
+	public const uint UserID = 10001;
+
+	// As the server's login answer would: one player's data.
+	public static void Login()
+	{
+		PlayerData.MyData.Clear();
+		PlayerData.GlobalData.Clear();
+		ClanData.MyData = null;
+		ClanData.GlobalData.Clear();
+		SocialData.mFriends.Clear();
+		SocialData.mBlacklist.Clear();
+		SocialData.mFriendsRequest.Clear();
+		SocialData.mClan.Clear();
+		PlayerInfo.m_dwGameID = UserID;
+
+		CMD_G_MasterData me = new CMD_G_MasterData();
+		me.dwUserID = UserID;
+		me.cNickName = "林风";
+		me.iOccupation = 2;
+		me.iGrade = 12;
+		me.iGradeXp = 4000;
+		me.iStamina = 86;
+		me.iWorker = 3;
+		me.iMaxWorker = 5;
+		me.iDiamond = 520;
+		me.iGold = 125000;
+		me.iFood = 8800;
+		me.iVipGrade = 3;
+		me.lVipEndTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 10 * 86400;
+		PlayerData.MyData[(int)DATA_ID_INDEX.ME] = me;
+
+		PlayerData.MyData[(int)DATA_ID_INDEX.BUFFLIST, 1] = new CMD_G_BuffData { iID = 3001, iGroup = 1, iLeftTime = 1800 };
+		PlayerData.MyData[(int)DATA_ID_INDEX.DEALY_QUEST, 100] = new CMD_G_DailyQuestData { iID = 100, iCurrent = 2 };
+		PlayerData.MyData[(int)DATA_ID_INDEX.DEALY_QUEST, 99] = new CMD_G_DailyQuestData { iID = 99, iCurrent = 3, iFinish = 3 };
+		PlayerData.MyData[(int)DATA_ID_INDEX.DAILY_LOGIN] = new CMD_G_DailyLogin { iDay = 4, bReward = 1 };
+		PlayerData.MyData[(int)DATA_ID_INDEX.ACTIVE_DATA] = new CMD_G_ActiveData { iActive = 40, iLevel = 2, bReward = new byte[] { 1, 0, 0, 0, 0, 0, 0, 0 } };
+		PlayerData.MyData[(int)DATA_ID_INDEX.ACTIVITY, 1] = new CMD_G_ActivityData { iID = 1, iType = 19, iState = (int)ENUM_ActiveStatus.ACTIVE_UNCOMPLETE };
+		PlayerData.MyData[(int)DATA_ID_INDEX.ACTIVITY, 2] = new CMD_G_ActivityData { iID = 2, iType = 7, iState = (int)ENUM_ActiveStatus.ACTIVE_UNCOMPLETE, iPresent = 1 };
+		for (int i = 0; i < 57; i++)
+			PlayerData.MyData[(int)DATA_ID_INDEX.ITEM, i + 1] = new CMD_G_ItemData { iID = 3001, iCount = 1, iIndex = i, iPos = (int)ENUM_EQUIPPOS.PACK };
+		PlayerData.GlobalData[(int)DATA_ID_INDEX.CUR_ACTIVE_DATA, 1] = new CMD_G_Announcement { iID = 1, cContent = "周末双倍经验" };
+
+		// Functions still locked, with the grade and task that open them.
+		MainUI.InitLayout();
+		AddLockedFunc(MainUI.FUNC.TeamDuplicate, 15, 0);
+		AddLockedFunc(MainUI.FUNC.ElmPower, 20, 0);
+		AddLockedFunc(MainUI.FUNC.Rank, 12, 2001);
+		AddLockedFunc(MainUI.FUNC.Sage, 10, 2001);
+		AddLockedFunc(MainUI.FUNC.ProfiteerModel, 30, 0);
+
+		SocialData.mFriendsRequest[10007] = null;
+		EnterGame.LoginSuc = true;
+		EnterGame.mIsFirstEntry = true;
+		Loading.NextLevelName = "Town";
+	}
+
+	static void AddLockedFunc(MainUI.FUNC f, int grade, int task)
+	{
+		PlayerData.MyData[(int)DATA_ID_INDEX.FUNC, (long)f] = new CMD_G_FunctionOpen { iType = (int)f, iGrade = grade, iTaskID = task };
+		MainUI.SetFunc(f, false);
+	}
+
+	// As the engine would: the town scene with its script, and a second of frames.
+	public static GameObject StartTown()
+	{
+		GameObject town = new GameObject("Town");
+		town.AddComponent<TownMain>();
+		EngineLoop.Run(1f);
+		return town;
+	}
+
+	// An object by its path of names from a root, e.g. "Town/PanelUI/Button - Bag".
+	public static GameObject Find(string path)
+	{
+		string[] names = path.Split(new[] { '/' }, 2);
+		foreach (GameObject root in EngineLoop.Roots)
+		{
+			if (root == null || root.name != names[0])
+				continue;
+			if (names.Length == 1)
+				return root;
+			Transform t = root.transform.Find(names[1]);
+			if (t != null)
+				return t.gameObject;
+		}
+		return null;
+	}
+
+	// As the player's hand would: a click, then a second of frames.
+	public static bool Click(string path)
+	{
+		bool hit = UICamera.Click(Find(path));
+		EngineLoop.Run(1f);
+		return hit;
+	}
+
+	// Each active object indented, with its label's text or its sprite's name.
+	public static string Screen()
+	{
+		StringBuilder sb = new StringBuilder();
+		foreach (GameObject root in EngineLoop.Roots)
+			if (root != null && root.activeSelf)
+				Print(sb, root.transform, 0);
+		return sb.ToString();
+	}
+
+	static void Print(StringBuilder sb, Transform t, int depth)
+	{
+		sb.Append(new string(' ', depth * 2)).Append(t.name);
+		UILabel lb = t.GetComponent<UILabel>();
+		UISprite sp = t.GetComponent<UISprite>();
+		if (lb != null)
+			sb.Append(": \"").Append(lb.text).Append('"');
+		else if (sp != null && !string.IsNullOrEmpty(sp.spriteName))
+			sb.Append(": [").Append(sp.spriteName).Append(']');
+		sb.AppendLine();
+		foreach (Transform c in t)
+			if (c.gameObject.activeSelf)
+				Print(sb, c, depth + 1);
+	}
+
+	static void Main()
+	{
+		Console.OutputEncoding = Encoding.UTF8;
+		Login();
+		StartTown();
+		Console.Write(Screen());
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (!line.StartsWith("click "))
+				continue;
+			string path = line.Substring(6).Trim();
+			Console.WriteLine("> click " + path + (Click(path) ? "" : "  (nothing there to click)"));
+			Console.Write(Screen());
+		}
+	}
+}

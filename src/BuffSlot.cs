@@ -1,0 +1,6 @@
+// Buff栏
+public static class BuffSlot
+{
+	// 圣女的Buff组
+	public static int sStaintessBuffGroup = 9;
+}

@@ -1,0 +1,127 @@
+using System.Runtime.InteropServices;
+
+// 游戏协议：主命令与子命令
+public static class CMD_GAME
+{
+	public const int MAIN_G_MASTER = 2;
+	public const int SUB_G_BUY_STAMINA = 21;
+	// 商店、背包、技能格子
+
+	// VIP
+
+	// 社交
+
+	// 组队副本
+}
+
+// 主角数据
+[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+public struct CMD_G_MasterData
+{
+	public uint dwUserID;
+	[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
+	public string cNickName;
+	public int iOccupation;
+	public int iGrade;
+	public int iGradeXp;
+	public int iStamina;
+	public int iWorker;
+	public int iMaxWorker;
+	public int iDiamond;
+	public int iGold;
+	public int iFood;
+	public int iVipGrade;
+	public long lVipEndTime;		// VIP到期时间（UTC秒）
+	public int iVipGiftGot;			// 今天已领取VIP礼包
+	public int iTeamDuplicateFightingTimes;
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public struct CMD_G_BuffData
+{
+	public int iID;
+	public int iGroup;
+	public int iLeftTime;
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public struct CMD_G_DailyQuestData
+{
+	public int iID;
+	public int iCurrent;
+	public int iFinish;
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public struct CMD_G_DailyLogin
+{
+	public int iDay;
+	public byte bReward;
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public struct CMD_G_ActiveData
+{
+	public int iActive;
+	public int iLevel;
+	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
+	public byte[] bReward;
+}
+
+[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+public struct CMD_G_Announcement
+{
+	public int iID;
+	[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
+	public string cContent;
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public struct CMD_G_EnterTown_Others_Suc
+{
+	public uint dwUserID;
+	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
+	public int[] iOpenFunction;
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public struct CMD_G_FunctionOpen
+{
+	public int iType;
+	public int iGrade;
+	public int iTaskID;
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public struct CMD_G_ActivityData
+{
+	public int iID;
+	public int iType;
+	public int iState;		// ENUM_ActiveStatus
+	public int iPresent;	// 未领取的推送礼物
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public struct CMD_G_ItemData
+{
+	public int iID;
+	public int iCount;
+	public int iIndex;
+	public int iPos;		// ENUM_EQUIPPOS
+}
+
+[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+public struct CMD_G_ClanMember
+{
+	public uint dwUserID;
+	[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
+	public string cNickName;
+	public int iPosition;	// 1 会长
+	public int iLevel;
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public struct CMD_G_BuyStamina
+{
+	public int iCost;
+}

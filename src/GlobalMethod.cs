@@ -1,0 +1,47 @@
+using UnityEngine;
+
+// 通用方法
+public static class GlobalMethod
+{
+	// 功能默认锁定，需解锁才开放
+	public static bool bLockFunc = true;
+
+	// 给按钮注册消息：bReplace 为真时替换该触发方式的原有消息，否则相同的消息只注册一次
+	public static UIButtonMessage RegistObjectMessage(GameObject go, GameObject target, string functionName, UIButtonMessage.Trigger trigger, bool bReplace = false)
+	{
+		foreach (UIButtonMessage m in go.GetComponents<UIButtonMessage>())
+		{
+			if (m.trigger != trigger)
+				continue;
+			if (bReplace)
+				Object.DestroyImmediate(m);
+			else if (m.target == target && m.functionName == functionName)
+				return m;
+		}
+		UIButtonMessage msg = go.AddComponent<UIButtonMessage>();
+		msg.target = target;
+		msg.functionName = functionName;
+		msg.trigger = trigger;
+		return msg;
+	}
+
+	// 大数以“万”为单位显示
+	public static string FormatValue(int value)
+	{
+		return Mathf.Abs(value) >= 100000 ? (value / 10000) + "万" : value.ToString();
+	}
+
+	// 在 go 下加一个名为 name 的序列帧特效
+	public static GameObject CreateEffectAnimation(GameObject go, string atlasPath, string namePrefix, bool bOnce, int depth, string name)
+	{
+		GameObject effect = new GameObject(name);
+		effect.transform.SetParent(go.transform, false);
+		UISprite sp = effect.AddComponent<UISprite>();
+		sp.depth = depth;
+		AssetBundleLoader.LoadAtlas(atlasPath, sp, null);
+		UISpriteAnimationEx ani = effect.AddComponent<UISpriteAnimationEx>();
+		ani.namePrefix = namePrefix;
+		ani.loop = !bOnce;
+		return effect;
+	}
+}

@@ -1,0 +1,6 @@
+// 阵容
+public static class MasterArray
+{
+	// 是否为城墙布阵
+	public static bool mIsWallArmy;
+}

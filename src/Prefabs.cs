@@ -1,0 +1,148 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/////////////////////////////////////////////////////
+// 预制体：路径到构建方法。构建时根对象不激活，连好字段后由 AssetBundleLoader 激活。
+// 表中没有的路径是本代码之外的窗口：给一个以路径末段命名的空对象。
+/////////////////////////////////////////////////////
+public static class Prefabs
+{
+	static readonly Dictionary<string, Func<GameObject>> dictPrefab = new Dictionary<string, Func<GameObject>>
+	{
+		{ "DynamicPrefabs/MainUI", BuildMainUI },
+		{ Toast.Prefab, BuildToast },
+		{ MessageBox.Prefab, BuildMessageBox },
+		// 商店、背包、技能格子
+
+		// VIP
+
+		// 社交
+
+		// 组队副本
+	};
+
+	public static GameObject Build(string path)
+	{
+		Func<GameObject> build;
+		if (dictPrefab.TryGetValue(path, out build))
+			return build();
+		return Root(path.Substring(path.LastIndexOf('/') + 1));
+	}
+
+	static GameObject Root(string name)
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		return go;
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent.transform, false);
+		return go;
+	}
+
+	static T Add<T>(GameObject parent, string name) where T : Component
+	{
+		return Child(parent, name).AddComponent<T>();
+	}
+
+	static UILabel Label(GameObject parent, string name, string text = "")
+	{
+		UILabel lb = Add<UILabel>(parent, name);
+		lb.text = text;
+		return lb;
+	}
+
+	// 带碰撞框的按钮；handler 不为空时按钮向 target 发送该消息
+	static T Button<T>(GameObject parent, string name, float w, float h, GameObject target = null, string handler = null) where T : Component
+	{
+		T b = Add<T>(parent, name);
+		b.gameObject.AddComponent<BoxCollider>().size = new Vector3(w, h, 0);
+		if (handler != null)
+		{
+			UIButtonMessage msg = b.gameObject.AddComponent<UIButtonMessage>();
+			msg.target = target;
+			msg.functionName = handler;
+		}
+		return b;
+	}
+
+	static T MainButton<T>(GameObject parent, string name, float size, GameObject target = null, string handler = null) where T : UIButton
+	{
+		T b = Button<T>(parent, name, size, size, target, handler);
+		UIMainButton mb = b as UIMainButton;
+		if (mb != null)
+			mb.lbTip = Label(b.gameObject, "Tip");
+		return b;
+	}
+
+	static GameObject BuildMainUI()
+	{
+		GameObject go = Root("MainUI");
+		MainUI ui = go.AddComponent<MainUI>();
+		ui.goPortrait = Button<UISprite>(go, "Portrait", 100, 100, go, "ShowOverview").gameObject;
+		ui.spPortrait = Add<UISprite>(ui.goPortrait, "spPortrait");
+		ui.goTask = Add<TaskListPanel>(go, "Task").gameObject;
+		ui.btnHide = Button<UIButton>(go, "btnHide", 70, 70, go, "OnBtnHide");
+		ui.btnBuyStamina = Button<UIButton>(go, "btnBuyStamina", 40, 40);
+		ui.btnBuffList = MainButton<UIButton>(go, "btnBuffList", 60);
+		Add<UISprite>(ui.btnBuffList.gameObject, "Icon");
+		ui.btnPetBuffList = MainButton<UIButton>(go, "btnPetBuffList", 60);
+		Add<UISprite>(ui.btnPetBuffList.gameObject, "Icon");
+		ui.btnFirstCharge = MainButton<UIButton>(go, "btnFirstCharge", 60);
+		ui.btnVIP = MainButton<UIButton>(go, "btnVIP", 60);
+		ui.btnActivity = MainButton<UIButton>(go, "btnActivity", 60, go, "ClickActivity");
+		ui.ActivityNoctice = MainButton<UIButton>(go, "ActivityNoctice", 60);
+		ui.btnSetting = MainButton<UIButton>(go, "Button - Setting", 60, go, "OnButtonPrefabWindow");
+		ui.btnLimitGift = MainButton<UIButton>(go, "btnLimitGift", 60);
+		ui.btnBag = MainButton<UIMainButton>(go, "Button - Bag", 80, go, "OnButtonPrefabWindow");
+		ui.btnSkill = MainButton<UIButton>(go, "Button - Skill", 80, go, "OnButtonPrefabWindow");
+		ui.btnArray = MainButton<UIButton>(go, "Button - Array", 80, go, "OnButtonPrefabWindow");
+		ui.btnClan = MainButton<UIMainButton>(go, "btnClan", 80);
+		ui.btnFriend = MainButton<UIMainButton>(go, "btnFriend", 80);
+		ui.btnChat = MainButton<UIButton>(go, "Button - Chat", 80, go, "OnButtonPrefabWindow");
+		ui.btnElmPower = MainButton<UIButton>(go, "btnElmPower", 80);
+		ui.btnMall = MainButton<UIButton>(go, "Button - Mall", 70, go, "OnButtonPrefabWindow");
+		ui.btnDungeon = MainButton<UIButton>(go, "Button - Dungeon", 70, go, "OnButtonPrefabWindow");
+		ui.btnTeamDuplicate = MainButton<UIButton>(go, "Button - TeamDuplicate", 70, go, "OnButtonPrefabWindow");
+		ui.btnLeaderBoard = MainButton<UIButton>(go, "btnLeaderBoard", 70);
+		ui.m_lbGold = Label(go, "lbGold");
+		ui.m_lbDiamond = Label(go, "lbDiamond");
+		ui.m_lbWorker = Label(go, "lbWorker");
+		ui.m_lbFood = Label(go, "lbFood");
+		ui.m_lbName = Label(go, "lbName");
+		ui.m_lbVipGrade = Label(go, "lbVipGrade");
+		ui.m_numGrade = Add<Number>(go, "numGrade");
+		ui.sldStamina = Add<UISlider>(go, "sldStamina");
+		Add<TextObj>(ui.sldStamina.gameObject, "TextObj");
+		Label(ui.sldStamina.gameObject, "Label");
+		ui.sldExp = Add<UISlider>(go, "sldExp");
+		ui.btnCharge = Button<UIImageButton>(go, "btnCharge", 40, 40);
+		ui.btnCharge.target = Add<UISprite>(ui.btnCharge.gameObject, "Background");
+		ui.btnCharge.normalSprite = "bt_charge";
+		ui.spBRLine = Add<UISprite>(go, "spBRLine");
+		return go;
+	}
+
+	static GameObject BuildToast()
+	{
+		GameObject go = Root("Toast");
+		go.AddComponent<Toast>().lbText = Label(go, "Label");
+		return go;
+	}
+
+	static GameObject BuildMessageBox()
+	{
+		GameObject go = Root("MessageBox");
+		MessageBox box = go.AddComponent<MessageBox>();
+		box.lbTitle = Label(go, "Title");
+		box.lbText = Label(go, "Text");
+		box.lbOK = Label(Button<UIButton>(go, "Button - OK", 120, 50, go, "OnOK").gameObject, "Label");
+		box.btnCancel = Button<UIButton>(go, "Button - Cancel", 120, 50, go, "OnCancel").gameObject;
+		box.lbCancel = Label(box.btnCancel, "Label");
+		return go;
+	}
+}

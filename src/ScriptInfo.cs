@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+
+[StructLayout(LayoutKind.Sequential)]
+public struct G_ValueRange
+{
+	public int iID;
+	public float fMinVal;
+	public float fMaxVal;
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public struct G_MasterExperience
+{
+	public int iGrade;
+	public int iMaxExp;		// 升级所需经验，负数
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public struct G_ItemBase
+{
+	public int iID;
+	public int iTID;
+	public int iColor;
+	public byte[] szName;
+	public byte[] szIcon;
+}
+
+/////////////////////////////////////////////////////
+// 配置表：首次使用时从数据文件读取
+/////////////////////////////////////////////////////
+public static partial class ScriptInfo
+{
+	// 名字等字段在数据文件中是文本，读成UTF-8字节
+	class BytesConverter : JsonConverter<byte[]>
+	{
+		public override byte[] Read(ref Utf8JsonReader reader, Type t, JsonSerializerOptions o) { return Encoding.UTF8.GetBytes(reader.GetString()); }
+		public override void Write(Utf8JsonWriter writer, byte[] v, JsonSerializerOptions o) { writer.WriteStringValue(Converter.Bytes2String(v)); }
+	}
+
+	static JsonElement root;
+	static bool bLoaded;
+	static readonly Dictionary<Type, object> dictTable = new Dictionary<Type, object>();
+
+	public static List<T> Table<T>()
+	{
+		object table;
+		if (dictTable.TryGetValue(typeof(T), out table))
+			return (List<T>)table;
+		if (!bLoaded)
+		{
+			string path = Path.Combine(AppContext.BaseDirectory, "Data", "ScriptInfo.json");
+			root = JsonDocument.Parse(File.ReadAllText(path), new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }).RootElement;
+			bLoaded = true;
+		}
+		JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
+		options.Converters.Add(new BytesConverter());
+		JsonElement e;
+		List<T> list = root.TryGetProperty(typeof(T).Name, out e) ? e.Deserialize<List<T>>(options) : new List<T>();
+		dictTable[typeof(T)] = list;
+		return list;
+	}
+
+	// 找到返回1，否则返回0且不改动row
+	public static int Find<T>(Predicate<T> match, ref T row)
+	{
+		int i = Table<T>().FindIndex(match);
+		if (i < 0)
+			return 0;
+		row = Table<T>()[i];
+		return 1;
+	}
+
+	public static int GetValueRange(int id, ref G_ValueRange row)
+	{
+		return Find(r => r.iID == id, ref row);
+	}
+
+	public static int GetMasterExperience(int grade, ref G_MasterExperience row)
+	{
+		return Find(r => r.iGrade == grade, ref row);
+	}
+
+	public static int GetItemBase(int id, ref G_ItemBase row)
+	{
+		return Find(r => r.iID == id, ref row);
+	}
+}
+
+public struct G_VipType
+{
+	public int iGrade;
+	public int iDiamod;		// 价格，负数
+	public byte[] cName;
+	public byte[] cPicName;
+	public int iTime;		// 天
+	public int iGiftID;
+	public int iR;
+	public int iG;
+	public int iB;
+}
+
+public static partial class ScriptInfo
+{
+	// 没有该等级时返回0
+	public static int GetVipTypeInfo(int grade, ref G_VipType row)
+	{
+		return Find(r => r.iGrade == grade, ref row);
+	}
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/////////////////////////////////////////////////////
+// 主城场景：创建主界面
+/////////////////////////////////////////////////////
+public class TownMain : MonoBehaviour
+{
+	public static CMD_G_MasterData GetMasterInfo()
+	{
+		return PlayerData.MyData.GetData<CMD_G_MasterData>((int)DATA_ID_INDEX.ME);
+	}
+
+	public static CMD_G_MasterData MasterInfo
+	{
+		get { return GetMasterInfo(); }
+	}
+
+	public static string MasterName
+	{
+		get { return GetMasterInfo().cNickName; }
+	}
+
+	void Start()
+	{
+		MainUI.Create(gameObject);
+	}
+}
