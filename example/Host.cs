@@ -121,6 +121,9 @@ public static class Host
 		sb.Append(new string(' ', depth * 2)).Append(t.name);
 		UILabel lb = t.GetComponent<UILabel>();
 		UISprite sp = t.GetComponent<UISprite>();
+		UISlider sl = t.GetComponent<UISlider>();
+		if (sl != null)
+			sb.Append(": ").Append(Mathf.RoundToInt(sl.sliderValue * 100)).Append('%');
 		if (lb != null)
 			sb.Append(": \"").Append(lb.text).Append('"');
 		else if (sp != null && !string.IsNullOrEmpty(sp.spriteName))
