@@ -60,10 +60,20 @@ public static class Host
 		AddLockedFunc(MainUI.FUNC.Sage, 10, 2001);
 		AddLockedFunc(MainUI.FUNC.ProfiteerModel, 30, 0);
 
-		SocialData.mFriendsRequest[10007] = null;
+		AddFriend(SocialData.mFriends, 10002, "张三", 1);
+		AddFriend(SocialData.mFriends, 10003, "李四", 0);
+		AddFriend(SocialData.mFriends, 10004, "王五", 1);
+		AddFriend(SocialData.mFriends, 10005, "安琪", 0);
+		AddFriend(SocialData.mFriendsRequest, 10007, "赵六", 1);
+		PlayerData.GlobalData[(int)DATA_ID_INDEX.SEEK] = new C_SeekData { iGoodWillTimes = 2, iSpiteTimes = 1 };
 		EnterGame.LoginSuc = true;
 		EnterGame.mIsFirstEntry = true;
 		Loading.NextLevelName = "Town";
+	}
+
+	static void AddFriend(XMap<uint, object> list, uint id, string name, int status)
+	{
+		list[id] = new CMD_G_FriendData { dwF_UID = id, cF_NickName = name, iF_Status = status };
 	}
 
 	static void AddLockedFunc(MainUI.FUNC f, int grade, int task)

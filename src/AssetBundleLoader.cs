@@ -29,6 +29,12 @@ public static class AssetBundleLoader
 		return AddChild(parent, path, null, null);
 	}
 
+	// 预先载入预制体：表中的预制体随时可用，直接回调
+	public static void LoadPrefab(string path, System.Action onFinish)
+	{
+		onFinish();
+	}
+
 	// 图集是美术资源：按路径给一个空图集
 	public static void LoadAtlas(string path, UISprite sp, DelegateAtlas onFinish)
 	{

@@ -21,4 +21,14 @@ public static class AudioMain
 		Music.loop = true;
 		Music.Play();
 	}
+
+	public const string AUDIO_NAME_TAG_SHIFT = "Sound/tag_shift";
+
+	public enum STYLE { New }
+
+	// 音效：与音乐同时播放一次
+	public static void PlaySoundAudio(string name, STYLE style)
+	{
+		Music.PlayOneShot(AudioClip.Create(name));
+	}
 }

@@ -10,6 +10,16 @@ public static class CMD_GAME
 	// VIP
 
 	// 社交
+	public const int SUB_G_MASTER_INFO = 22;
+	public const int MAIN_G_CLAN = 8;
+	public const int SUB_G_CLAN_LIST_MEMBER = 3;
+	public const int MAIN_G_FRIEND_EVENT = 9;
+	public const int SUB_G_FRIEND_LINE = 1;		// 好友在线状态
+	public const int SUB_G_FRIEND_ACCEPT = 2;	// 接受全部请求
+	public const int SUB_G_FRIEND_REJECT = 3;	// 拒绝全部请求
+	public const int MAIN_G_SEEK = 10;
+	public const int SUB_G_SEEK_GOODWILL = 1;	// 善意探访
+	public const int SUB_G_SEEK_SPITE = 2;		// 恶意探访
 
 	// 组队副本
 }
@@ -124,4 +134,61 @@ public struct CMD_G_ClanMember
 public struct CMD_G_BuyStamina
 {
 	public int iCost;
+}
+
+// 社交
+[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+public struct CMD_G_FriendData
+{
+	public uint dwF_UID;
+	[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
+	public string cF_NickName;
+	public int iF_Status;	// 1 在线
+}
+
+[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+public struct CMD_G_Friend_ARG
+{
+	public uint dwUserID;
+	public uint dwF_UID;	// 0 为全部
+	[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
+	public string cF_NickName;
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public struct CMD_G_Seek
+{
+	public uint dwUserID;
+	public uint dwFID;		// 被探访的玩家
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public struct CMD_G_ClanListMember
+{
+	public uint dwUserID;
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public struct CMD_G_MasterInfo_ARG
+{
+	public uint dwUserID;
+	public uint dwTargetID;
+	public byte bDetail;
+}
+
+// 探访列表中的玩家
+public struct UserInfo
+{
+	public uint dwUserID;
+	public int iStatus;		// 1 已探访
+	public string cUserName;
+	public int iLevel;
+}
+
+// 今天的探访次数
+public struct C_SeekData
+{
+	public int iGoodWillTimes;	// 善意探访已用
+	public int iSpiteTimes;		// 恶意探访已用
+	public int iAddSpiteTimes;	// 购买的恶意探访
 }

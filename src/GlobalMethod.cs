@@ -25,6 +25,12 @@ public static class GlobalMethod
 		return msg;
 	}
 
+	public static void DestroyChildren(Transform t)
+	{
+		foreach (Transform child in t)
+			Object.Destroy(child.gameObject);
+	}
+
 	// 大数以“万”为单位显示
 	public static string FormatValue(int value)
 	{

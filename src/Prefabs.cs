@@ -18,6 +18,9 @@ public static class Prefabs
 		// VIP
 
 		// 社交
+		{ "DynamicPrefabs/Social/WndSocial", BuildWndSocial },
+		{ "DynamicPrefabs/Social/FriendList", BuildFriendList },
+		{ "DynamicPrefabs/Visit/FriendButton", BuildFriendButton },
 
 		// 组队副本
 	};
@@ -103,6 +106,9 @@ public static class Prefabs
 		ui.btnArray = MainButton<UIButton>(go, "Button - Array", 80, go, "OnButtonPrefabWindow");
 		ui.btnClan = MainButton<UIMainButton>(go, "btnClan", 80);
 		ui.btnFriend = MainButton<UIMainButton>(go, "btnFriend", 80);
+		ui.btnFriend.gameObject.AddComponent<btEntrySocial>();
+		FriendButtonList friends = Button<FriendButtonList>(go, "FriendButtonList", 60, 60);
+		friends.m_objDragItem = Child(friends.gameObject, "DragItem").transform;
 		ui.btnChat = MainButton<UIButton>(go, "Button - Chat", 80, go, "OnButtonPrefabWindow");
 		ui.btnElmPower = MainButton<UIButton>(go, "btnElmPower", 80);
 		ui.btnMall = MainButton<UIButton>(go, "Button - Mall", 70, go, "OnButtonPrefabWindow");
@@ -124,6 +130,47 @@ public static class Prefabs
 		ui.btnCharge.target = Add<UISprite>(ui.btnCharge.gameObject, "Background");
 		ui.btnCharge.normalSprite = "bt_charge";
 		ui.spBRLine = Add<UISprite>(go, "spBRLine");
+		return go;
+	}
+
+	static GameObject BuildWndSocial()
+	{
+		GameObject go = Root("WndSocial");
+		WndSocial wnd = go.AddComponent<WndSocial>();
+		UIPanel panel = Add<UIPanel>(go, "UserList");
+		panel.clipRange = new Vector4(206, -160, 440, 340);
+		wnd.mUserList = panel.gameObject;
+		wnd.mUserList.AddComponent<UIDraggablePanel>();
+		string[] names = { "ButtonPush", "ButtonFind", "ButtonAcceptAll", "ButtonRefuseAll", "ButtonTeamChat", "ButtonAddBackList" };
+		string[] texts = { "推送", "查找", "全部接受", "全部拒绝", "队伍聊天", "加入黑名单", "好友", "黑名单", "好友请求", "公会" };
+		for (int i = 0; i < 6; i++)
+			Label(wnd.mButtonsDown[i] = Button<UIButton>(go, names[i], 120, 50).gameObject, "Label", texts[i]);
+		for (int i = 0; i < 4; i++)
+		{
+			wnd.mButtonsUp[i] = Button<UIButton>(go, i.ToString(), 100, 50).gameObject;
+			Add<UISprite>(wnd.mButtonsUp[i], "Background");
+			Label(wnd.mButtonsUp[i], "Label", texts[6 + i]);
+		}
+		return go;
+	}
+
+	static GameObject BuildFriendList()
+	{
+		GameObject go = Root("FriendList");
+		go.AddComponent<BoxCollider>().size = new Vector3(420, 50, 0);
+		UserList row = go.AddComponent<UserList>();
+		row.mLbName = Label(go, "Name");
+		row.mSelect = Add<UISprite>(go, "Select").gameObject;
+		row.mSelect.SetActive(false);
+		row.mButtons = Child(go, "Buttons");
+		return go;
+	}
+
+	static GameObject BuildFriendButton()
+	{
+		GameObject go = Root("FriendButton");
+		go.AddComponent<BoxCollider>().size = new Vector3(64, 64, 0);
+		go.AddComponent<FriendButton>().m_spIcon = Add<UISprite>(go, "Icon");
 		return go;
 	}
 

@@ -60,8 +60,11 @@ public static partial class ScriptInfo
 		}
 		JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
 		options.Converters.Add(new BytesConverter());
-		JsonElement e;
-		List<T> list = root.TryGetProperty(typeof(T).Name, out e) ? e.Deserialize<List<T>>(options) : new List<T>();
+		// 同名的表可以分段写在文件中，按顺序合并
+		List<T> list = new List<T>();
+		foreach (JsonProperty p in root.EnumerateObject())
+			if (p.Name == typeof(T).Name)
+				list.AddRange(p.Value.Deserialize<List<T>>(options));
 		dictTable[typeof(T)] = list;
 		return list;
 	}

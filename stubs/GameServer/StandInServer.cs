@@ -68,6 +68,7 @@ namespace GameServer
 			}
 			catch (SocketException) { }
 			catch (ObjectDisposedException) { }
+			catch (InvalidOperationException) { }	// stopped before the first accept
 		}
 
 		void Read(TcpClient client)

@@ -1,0 +1,5 @@
+// 聊天频道
+public enum ChatChannelType
+{
+	TEAM = 3,
+}
