@@ -6,6 +6,10 @@ public static class CMD_GAME
 	public const int MAIN_G_MASTER = 2;
 	public const int SUB_G_BUY_STAMINA = 21;
 	// 商店、背包、技能格子
+	public const int MAIN_G_ITEM = 7;
+	public const int SUB_G_EMBED_GEM = 5;
+	public const int MAIN_G_MARKET = 9;
+	public const int SUB_G_BUY_GOODS = 1;
 
 	// VIP
 
@@ -108,6 +112,22 @@ public struct CMD_G_ItemData
 	public int iCount;
 	public int iIndex;
 	public int iPos;		// ENUM_EQUIPPOS
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public struct CMD_G_SkillData
+{
+	public int iID;
+	public int Used;
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public struct CMD_G_MarketPersonalInfo
+{
+	public int iGoodsID;
+	public int iType;
+	public int iNum;		// 原价
+	public int iNowNum;
 }
 
 [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]

@@ -31,6 +31,33 @@ public static class GlobalMethod
 		return Mathf.Abs(value) >= 100000 ? (value / 10000) + "万" : value.ToString();
 	}
 
+	// 图标缩放为 size 见方
+	public static void ScaleSprite(UISprite sp, int size)
+	{
+		sp.width = sp.height = size;
+	}
+
+	public static void SetImageButtonSkin(UIImageButton btn, string normal, string hover, string pressed)
+	{
+		btn.normalSprite = normal;
+		btn.hoverSprite = hover;
+		btn.pressedSprite = pressed;
+		btn.target.spriteName = normal;
+	}
+
+	// go 及其子对象上所有控件的颜色
+	public static void SetGameObjectColor(GameObject go, Color color)
+	{
+		foreach (UIWidget w in go.GetComponentsInChildren<UIWidget>(true))
+			w.color = color;
+	}
+
+	public static void DeleteEffectAnimation(GameObject go)
+	{
+		foreach (UISpriteAnimationEx ani in go.GetComponentsInChildren<UISpriteAnimationEx>(true))
+			NGUITools.Destroy(ani.gameObject);
+	}
+
 	// 在 go 下加一个名为 name 的序列帧特效
 	public static GameObject CreateEffectAnimation(GameObject go, string atlasPath, string namePrefix, bool bOnce, int depth, string name)
 	{

@@ -29,4 +29,15 @@ public class MasterMessage : MonoBehaviour
 		msg.iCost = iCost;
 		HandleGameNetMessage.SendNetData(Converter.Struct2Bytes(msg), CMD_GAME.MAIN_G_MASTER, CMD_GAME.SUB_G_BUY_STAMINA);
 	}
+
+	void SendBuyGoods(BuyDialog.ST_BuyInfo info)
+	{
+		HandleGameNetMessage.SendNetData(Converter.Struct2Bytes(info), CMD_GAME.MAIN_G_MARKET, CMD_GAME.SUB_G_BUY_GOODS);
+	}
+
+	// iIndex 是宝石孔
+	void SendEmbedGem(CMD_G_ItemData data)
+	{
+		HandleGameNetMessage.SendNetData(Converter.Struct2Bytes(data), CMD_GAME.MAIN_G_ITEM, CMD_GAME.SUB_G_EMBED_GEM);
+	}
 }

@@ -55,6 +55,23 @@ public class MasterWnd : MonoBehaviour
 			wnd.UpdateDisplay(obj);
 	}
 
+	static GameObject goTip;
+
+	// 物品或技能格子的提示，同时只有一个
+	public void ShowItemTip(Unit unit)
+	{
+		if (unit is SkillSlot)
+		{
+			SkillTip.Show(Unit.goTemp, ((SkillSlot)unit).Obj as Skill);
+			return;
+		}
+		Item it = unit as Item;
+		if (it == null) return;
+		if (goTip) NGUITools.Destroy(goTip);
+		goTip = AssetBundleLoader.AddChild(Unit.goTemp, "DynamicPrefabs/UIUnit/ItemTip", null, null);
+		goTip.GetComponentInChildren<UILabel>().text = Item.ColorName(ref it.Base, int.MaxValue) + " X " + it.Data.iCount;
+	}
+
 	protected virtual IEnumerator InitDisplay()
 	{
 		yield break;

@@ -14,6 +14,18 @@ public static class Prefabs
 		{ Toast.Prefab, BuildToast },
 		{ MessageBox.Prefab, BuildMessageBox },
 		// 商店、背包、技能格子
+		{ ShopSlot.Prefab, BuildShopSlot },
+		{ SkillSlot.Prefab, BuildSkillSlot },
+		{ "DynamicPrefabs/UIUnit/SiftSlot", Slot<SiftSlot> },
+		{ "DynamicPrefabs/UIUnit/InheritSlot", Slot<InheritSlot> },
+		{ "DynamicPrefabs/UIUnit/GemSlot", Slot<GemSlot> },
+		{ "DynamicPrefabs/UIUnit/Item", BuildObj<Item> },
+		{ "DynamicPrefabs/UIUnit/Skill", BuildObj<Skill> },
+		{ "DynamicPrefabs/UIUnit/ItemTip", () => Tip("ItemTip") },
+		{ "DynamicPrefabs/UIUnit/SkillTip", () => Tip("SkillTip") },
+		{ BuyDialog.Prefab, BuildBuyDialog },
+		{ "DynamicPrefabs/WndMall", () => BuildShop<ShopWnd>("WndMall", ShopWnd.ShopType.Mall) },
+		{ "DynamicPrefabs/WndBlack", () => BuildShop<BlackShop>("WndBlack", ShopWnd.ShopType.Black) },
 
 		// VIP
 
@@ -77,6 +89,74 @@ public static class Prefabs
 		if (mb != null)
 			mb.lbTip = Label(b.gameObject, "Tip");
 		return b;
+	}
+
+	// 格子：底图 Back 和碰撞框
+	static GameObject Slot<T>() where T : BaseSlot
+	{
+		GameObject go = Root(typeof(T).Name);
+		go.AddComponent<BoxCollider>().size = new Vector3(80, 80, 0);
+		T slot = go.AddComponent<T>();
+		slot.Back = Add<UISprite>(go, "Back");
+		slot.Back.spriteName = slot is SkillSlot ? "jn_kuang" : "wp_kuang";
+		return go;
+	}
+
+	static GameObject BuildShopSlot()
+	{
+		GameObject go = Slot<ShopSlot>();
+		foreach (string n in new[] { "icoMoney", "icoNowMoney", "icoDiscount" })
+			Add<UISprite>(go, n);
+		foreach (string n in new[] { "lbPrice", "lbName", "lbNowPrice" })
+			Label(go, n);
+		Label(Child(go, "GOMark"), "Label");
+		UIImageButton btn = Button<UIImageButton>(go, "btnBuy", 100, 40);
+		btn.target = Add<UISprite>(btn.gameObject, "Background");
+		return go;
+	}
+
+	static GameObject BuildSkillSlot()
+	{
+		GameObject go = Slot<SkillSlot>();
+		go.GetComponent<SkillSlot>().spLock = Add<UISprite>(go, "spLock");
+		return go;
+	}
+
+	static GameObject BuildObj<T>() where T : BaseObj
+	{
+		GameObject go = Root(typeof(T).Name);
+		go.AddComponent<T>().spIcon = Add<UISprite>(go, "Icon");
+		Item it = go.GetComponent<Item>();
+		if (it != null)
+			it.lbCount = Label(go, "Count");
+		return go;
+	}
+
+	static GameObject Tip(string name)
+	{
+		GameObject go = Root(name);
+		Label(go, "Label");
+		return go;
+	}
+
+	static GameObject BuildBuyDialog()
+	{
+		GameObject go = Root("BuyDialog");
+		BuyDialog dlg = go.AddComponent<BuyDialog>();
+		dlg.lbAmount = Label(go, "lbAmount");
+		dlg.lbPrice = Label(go, "lbPrice");
+		foreach (string n in new[] { "Add", "Sub", "OK", "Cancel" })
+			Button<UIButton>(go, "Button - " + n, 80, 50, go, "On" + n);
+		return go;
+	}
+
+	static GameObject BuildShop<T>(string name, ShopWnd.ShopType type) where T : ShopWnd
+	{
+		GameObject go = Root(name);
+		T wnd = go.AddComponent<T>();
+		wnd.Type = type;
+		wnd.goList = Add<UIDraggablePanel>(go, "List").gameObject;
+		return go;
 	}
 
 	static GameObject BuildMainUI()

@@ -92,6 +92,71 @@ public static partial class ScriptInfo
 	}
 }
 
+// 商店商品，价格为负数
+public struct G_MarketNormalGoods
+{
+	public int iGoodsID;
+	public int iGold;
+	public int iDiamod;
+	public int iItemID;
+	public int iNum;
+	public int iGoodsStatus;
+}
+
+public struct G_MarketMallGoods
+{
+	public int iGoodsID;
+	public int iMarket;		// ShopWnd.ShopType
+	public int iDiamod;
+	public int iOnceNum;
+}
+
+public struct G_MarketBlackGoods
+{
+	public int iID;
+	public int iGoodsID;
+	public int iMarket;
+	public int iGold;
+	public int iDiamod;
+	public int iOnceNum;
+}
+
+public struct G_SkillBase
+{
+	public int iID;
+	public byte[] szName;
+	public byte[] szIcon;
+	public byte[] szDesc;
+}
+
+public static partial class ScriptInfo
+{
+	public static int GetMarketNormalGood(int id, ref G_MarketNormalGoods row)
+	{
+		return Find(r => r.iGoodsID == id, ref row);
+	}
+
+	public static int GetMarketMallGood(int id, ref G_MarketMallGoods row)
+	{
+		return Find(r => r.iGoodsID == id && r.iMarket == (int)ShopWnd.ShopType.Mall, ref row);
+	}
+
+	public static int G_GetMarketPersonal(int id, ref G_MarketMallGoods row)
+	{
+		return Find(r => r.iGoodsID == id && r.iMarket == (int)ShopWnd.ShopType.Personal, ref row);
+	}
+
+	public static int GetMarketBlackGood(int id, ref G_MarketBlackGoods row)
+	{
+		return Find(r => r.iGoodsID == id, ref row);
+	}
+
+	public static int GetSkillBase(int id, ref G_SkillBase row)
+	{
+		return Find(r => r.iID == id, ref row);
+	}
+}
+
 public struct G_VipType
 {
 	public int iGrade;

@@ -18,6 +18,13 @@ public class Toast : MonoBehaviour
 		return toast;
 	}
 
+	// 按错误码提示
+	public static Toast Error(XMap<int, string> dict, int code)
+	{
+		string text;
+		return Show(dict.TryGetValue(code, out text) ? UILabelEx.Get(text) : UILabelEx.Format("错误 {0}", code));
+	}
+
 	// 新功能开启：提示并指向该按钮
 	public static void FuncUnlock(UIButton button)
 	{

@@ -6,7 +6,7 @@ using UnityEngine;
 public class Unit : MonoBehaviour
 {
 	// 开关皮肤：按底图精灵名查找
-	public struct STToggleSkin
+	public class STToggleSkin
 	{
 		public string normal;
 		public string toggle;
@@ -14,7 +14,11 @@ public class Unit : MonoBehaviour
 		public STToggleSkin(string n, string t) { normal = n; toggle = t; }
 	}
 
-	public static XMap<string, object> dictSkin = new XMap<string, object>();
+	public static XMap<string, object> dictSkin = new XMap<string, object>
+	{
+		{ "wp_kuang", new STToggleSkin("wp_kuang", "wp_kuang_xz") },
+		{ "jn_kuang", new STToggleSkin("jn_kuang", "jn_kuang_xz") },
+	};
 
 	// 放置提示等临时界面的父对象
 	static GameObject mTemp;

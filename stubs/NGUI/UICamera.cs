@@ -19,9 +19,11 @@ public class UICamera : MonoBehaviour
         return true;
     }
 
-    public static bool Drag(GameObject pressed, GameObject over)
+    // hold: seconds of frames while held down before the drag (a long press).
+    public static bool Drag(GameObject pressed, GameObject over, float hold = 0f)
     {
         if (!Press(pressed)) return false;
+        if (hold > 0f) EngineLoop.Run(hold);
         Select(pressed);
         Send(pressed, "OnDrag", Vector2.zero);
         var target = HitCollider(over);

@@ -36,6 +36,7 @@ namespace UnityEngine
         bool self = true;
         public int layer;
         public Transform transform { get; }
+        public GameObject gameObject => this;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)

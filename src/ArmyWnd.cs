@@ -1,0 +1,4 @@
+// 布阵窗口
+public class ArmyWnd : MasterWnd
+{
+}

@@ -1,0 +1,4 @@
+// 黑市
+public class BlackShop : ShopWnd
+{
+}

@@ -1,0 +1,4 @@
+// 其它黑市
+public class BlackShopOther : ShopWnd
+{
+}

@@ -1,0 +1,5 @@
+// 镶嵌窗口里的宝石孔
+public class GemSlot : ItemSlot
+{
+	public int slotIndex;
+}

@@ -1,0 +1,4 @@
+// 技能窗口
+public class MasterSkill : MasterWnd
+{
+}
