@@ -1,6 +1,15 @@
-// 玩家信息窗口：服务器回复玩家信息后打开
-public static class WndMasterInfo
+using UnityEngine;
+
+// 主角信息窗口：打开时 mGo 是它的对象；服务器回复玩家信息后打开
+public class WndMasterInfo : MasterWnd
 {
+	public static GameObject mGo;
+
+	void Awake()
+	{
+		mGo = gameObject;
+	}
+
 	// 请求玩家信息；bDetail 为真时要详细信息
 	public static void SendMessage(uint dwUserID, bool bDetail)
 	{
