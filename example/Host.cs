@@ -66,6 +66,12 @@ public static class Host
 		AddFriend(SocialData.mFriends, 10005, "安琪", 0);
 		AddFriend(SocialData.mFriendsRequest, 10007, "赵六", 1);
 		PlayerData.GlobalData[(int)DATA_ID_INDEX.SEEK] = new C_SeekData { iGoodWillTimes = 2, iSpiteTimes = 1 };
+		TeamDuplicateData.Destroy();
+		foreach (int id in new[] { 101, 102, 103 })
+			TeamDuplicateData.mScenesInfo[id] = new TeamDuplicateSceneData { mSceneInfo = new CMD_G_TeamDuplicateScene { iSceneID = id } };
+		int[] rooms = { 101, 2, 103, 4, 102, 1, 103, 3, 101, 4 };	// scene, members
+		for (int i = 0; i < rooms.Length; i += 2)
+			TeamDuplicateData.mRoomList[i / 2 + 1] = new CMD_G_TeamDuplicateRoom { iRoomID = i / 2 + 1, iSceneID = rooms[i], iCount = rooms[i + 1] };
 		EnterGame.LoginSuc = true;
 		EnterGame.mIsFirstEntry = true;
 		Loading.NextLevelName = "Town";
@@ -148,6 +154,7 @@ public static class Host
 	{
 		Console.OutputEncoding = Encoding.UTF8;
 		Login();
+		MainUI.SetFunc(MainUI.FUNC.TeamDuplicate, true);	// the example's player has the team dungeon open
 		StartTown();
 		Console.Write(Screen());
 		string line;

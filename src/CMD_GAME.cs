@@ -22,6 +22,50 @@ public static class CMD_GAME
 	public const int SUB_G_SEEK_SPITE = 2;		// 恶意探访
 
 	// 组队副本
+	public const int MAIN_G_TEAM_DUPLICATE = 15;
+	public const int SUB_G_TEAMDUPLICATE_CREATEROOM = 1;
+	public const int SUB_G_TEAMDUPLICATE_UPDATROOM = 2;		// 请求房间列表
+	public const int SUB_G_TEAMDUPLICATE_INVITEPLAYER = 3;
+}
+
+// 组队副本
+[StructLayout(LayoutKind.Sequential)]
+public struct CMD_G_TeamDuplicateScene
+{
+	public int iSceneID;
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public struct CMD_G_TeamDuplicateRoom
+{
+	public int iRoomID;
+	public int iSceneID;
+	public int iCount;		// 人数
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public struct CMD_G_TeamDuplicateCreateRoom
+{
+	public uint dwUserID;
+	public int iSceneID;
+	public int iDifficulty;
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public struct CMD_G_TeamDuplicateEnter
+{
+	public uint dwUserID;
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public struct CMD_G_TeamDuplicateInvitePlayer
+{
+	public uint dwUserID;
+	public uint dwFirendID;
+	public int iRoomID;
+	public int iSceneID;
+	public int iDifficulty;
+	public int iType;		// SocialType：好友或公会成员
 }
 
 // 主角数据

@@ -15,6 +15,13 @@ public class GuideArrow : MonoBehaviour
 		mArrow.AddComponent<GuideArrow>();
 	}
 
+	// 暂停引导：箭头不再显示
+	public static void Pause()
+	{
+		if (mArrow != null)
+			mArrow.SetActive(false);
+	}
+
 	IEnumerator Start()
 	{
 		yield return new WaitForSeconds(Duration);

@@ -23,6 +23,7 @@ public static class Prefabs
 		{ "DynamicPrefabs/Visit/FriendButton", BuildFriendButton },
 
 		// 组队副本
+		{ "DynamicPrefabs/WndTeamDuplicate", BuildWndTeamDuplicate },
 	};
 
 	public static GameObject Build(string path)
@@ -171,6 +172,19 @@ public static class Prefabs
 		GameObject go = Root("FriendButton");
 		go.AddComponent<BoxCollider>().size = new Vector3(64, 64, 0);
 		go.AddComponent<FriendButton>().m_spIcon = Add<UISprite>(go, "Icon");
+		return go;
+	}
+
+	static GameObject BuildWndTeamDuplicate()
+	{
+		GameObject go = Root("WndTeamDuplicate");
+		WndTeamDuplicate wnd = go.AddComponent<WndTeamDuplicate>();
+		wnd.mSortRoom = Add<SortRoom>(go, "SortRoom");
+		wnd.mSortRoom.mSceneID = -1;
+		wnd.mSortRoom.mLimitList = Add<UIPopupList>(wnd.mSortRoom.gameObject, "LimitList");
+		wnd.mSortRoom.mLimitList.textLabel = Label(wnd.mSortRoom.mLimitList.gameObject, "Label");
+		Add<RefreshRoomList>(go, "RefreshRoomList");
+		wnd.mRoomList = Child(go, "RoomList");
 		return go;
 	}
 

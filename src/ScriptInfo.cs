@@ -95,6 +95,22 @@ public static partial class ScriptInfo
 	}
 }
 
+// 组队副本场景，每个难度一行
+public struct G_TeamDuplicate
+{
+	public int iSceneID;
+	public int iDifficulty;
+	public byte[] cSceneName;
+}
+
+public static partial class ScriptInfo
+{
+	public static int GetTeamDuplicate(int sceneID, int difficulty, ref G_TeamDuplicate row)
+	{
+		return Find(r => r.iSceneID == sceneID && r.iDifficulty == difficulty, ref row);
+	}
+}
+
 public struct G_VipType
 {
 	public int iGrade;

@@ -1,0 +1,4 @@
+// 以字符串为键的字典
+public class StrMap<V> : XMap<string, V>
+{
+}

@@ -1,0 +1,4 @@
+// 组队房间窗口
+public class WndTeamRoom : MasterWnd
+{
+}
