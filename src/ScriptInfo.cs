@@ -132,6 +132,14 @@ public struct G_SkillBase
 	public byte[] szDesc;
 }
 
+// 组队副本场景，每个难度一行
+public struct G_TeamDuplicate
+{
+	public int iSceneID;
+	public int iDifficulty;
+	public byte[] cSceneName;
+}
+
 public static partial class ScriptInfo
 {
 	public static int GetMarketNormalGood(int id, ref G_MarketNormalGoods row)
@@ -157,6 +165,11 @@ public static partial class ScriptInfo
 	public static int GetSkillBase(int id, ref G_SkillBase row)
 	{
 		return Find(r => r.iID == id, ref row);
+	}
+
+	public static int GetTeamDuplicate(int sceneID, int difficulty, ref G_TeamDuplicate row)
+	{
+		return Find(r => r.iSceneID == sceneID && r.iDifficulty == difficulty, ref row);
 	}
 }
 
