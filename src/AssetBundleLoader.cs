@@ -45,7 +45,8 @@ public static class AssetBundleLoader
 			go.SetActive(false);
 			dictAtlas[path] = atlas = go.AddComponent<UIAtlas>();
 		}
-		sp.atlas = atlas;
+		if (sp != null)
+			sp.atlas = atlas;
 		if (onFinish != null)
 			onFinish(atlas, sp);
 	}

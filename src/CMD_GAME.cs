@@ -12,6 +12,9 @@ public static class CMD_GAME
 	public const int SUB_G_BUY_GOODS = 1;
 
 	// VIP
+	public const int MAIN_G_VIP = 12;
+	public const int SUB_G_VIP_BUY = 1;		// 购买、续费、升级
+	public const int SUB_G_VIP_GIFT = 2;	// 领取每日礼包
 
 	// 社交
 	public const int SUB_G_MASTER_INFO = 22;
@@ -30,6 +33,16 @@ public static class CMD_GAME
 	public const int SUB_G_TEAMDUPLICATE_CREATEROOM = 1;
 	public const int SUB_G_TEAMDUPLICATE_UPDATROOM = 2;		// 请求房间列表
 	public const int SUB_G_TEAMDUPLICATE_INVITEPLAYER = 3;
+}
+
+// VIP：领取礼包时只用 dwUserID
+[StructLayout(LayoutKind.Sequential)]
+public struct CMD_G_VIP_ARG
+{
+	public uint dwUserID;
+	public int iVipGrade;
+	public int iParam;
+	public byte bNomal;		// 0为升级
 }
 
 // 组队副本

@@ -43,6 +43,31 @@ public static class GlobalMethod
 		sp.width = sp.height = size;
 	}
 
+	public static void AdjustIconSize(UISprite sp, int width, int height)
+	{
+		sp.width = width;
+		sp.height = height;
+	}
+
+	// 调试时在文字前显示表中的ID
+	public static bool bShowID;
+
+	public static string getIDStr(int id)
+	{
+		return bShowID ? "[" + id + "]" : string.Empty;
+	}
+
+	// NGUI颜色标签，不含透明度
+	public static string SetStringColor(string text, string hex)
+	{
+		return "[" + hex + "]" + text + "[-]";
+	}
+
+	public static string SetStringColor(string text, int r, int g, int b, int a)
+	{
+		return SetStringColor(text, string.Format("{0:x2}{1:x2}{2:x2}", r, g, b));
+	}
+
 	public static void SetImageButtonSkin(UIImageButton btn, string normal, string hover, string pressed)
 	{
 		btn.normalSprite = normal;

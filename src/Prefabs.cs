@@ -28,6 +28,14 @@ public static class Prefabs
 		{ "DynamicPrefabs/WndBlack", () => BuildShop<BlackShop>("WndBlack", ShopWnd.ShopType.Black) },
 
 		// VIP
+		{ "DynamicPrefabs/VIP/VIPPayPanel", BuildVIPPayPanel },
+		{ "DynamicPrefabs/VIP/VIPPrivilegesPanel", BuildVIPPrivilegesPanel },
+		{ "DynamicPrefabs/VIP/VIPPrivilegeItem", BuildVIPPrivilegeItem },
+		{ "DynamicPrefabs/VIP/VIPTimePanel", BuildVIPTimePanel },
+		{ "DynamicPrefabs/VIP/VIPUpgradePanel", BuildVIPUpgradePanel },
+		{ "DynamicPrefabs/VIP/VIPItem", BuildVIPItem },
+		{ "DynamicPrefabs/VIP/VIPCheckPanel", BuildVIPCheckPanel },
+		{ PressTip.Prefab, () => { GameObject go = BuildToast(); go.name = "PressTip"; return go; } },
 
 		// 社交
 		{ "DynamicPrefabs/Social/WndSocial", BuildWndSocial },
@@ -211,6 +219,97 @@ public static class Prefabs
 		ui.btnCharge.target = Add<UISprite>(ui.btnCharge.gameObject, "Background");
 		ui.btnCharge.normalSprite = "bt_charge";
 		ui.spBRLine = Add<UISprite>(go, "spBRLine");
+		return go;
+	}
+
+	static GameObject BuildVIPPayPanel()
+	{
+		GameObject go = Root("VIPPayPanel");
+		VIPPayPanel wnd = go.AddComponent<VIPPayPanel>();
+		wnd.m_btBuy = Button<UIButton>(go, "btBuy", 120, 50).gameObject;
+		wnd.m_btClose = Button<UIButton>(go, "btClose", 50, 50).gameObject;
+		wnd.m_spIcon = Add<UISprite>(go, "Icon");
+		wnd.m_lbName = Label(go, "lbName");
+		wnd.m_lbName.transform.localPosition = new Vector3(0, 60, 0);
+		wnd.m_lbNomalCost = Label(go, "lbNomalCost");
+		wnd.m_lbNomalCost.transform.localPosition = new Vector3(0, 30, 0);
+		wnd.m_lbActivityCost = Label(go, "lbActivityCost");
+		wnd.m_lbTimeTip = Label(go, "lbTimeTip");
+		wnd.m_lbActivityCost.gameObject.SetActive(false);
+		wnd.m_lbTimeTip.gameObject.SetActive(false);
+		return go;
+	}
+
+	static GameObject BuildVIPPrivilegesPanel()
+	{
+		GameObject go = Root("VIPPrivilegesPanel");
+		VIPPrivilegesPanel wnd = go.AddComponent<VIPPrivilegesPanel>();
+		wnd.m_btExit = Button<UIButton>(go, "btExit", 50, 50).gameObject;
+		wnd.m_btRightArrow = Button<UIButton>(go, "btRightArrow", 50, 50).gameObject;
+		wnd.m_PrivilegeList = Add<MyGrid>(go, "PrivilegeList").gameObject;
+		return go;
+	}
+
+	static GameObject BuildVIPPrivilegeItem()
+	{
+		GameObject go = Root("VIPPrivilegeItem");
+		VIPPrivilegeItem item = go.AddComponent<VIPPrivilegeItem>();
+		item.m_spIcon = Add<UISprite>(go, "Icon");
+		item.m_lbDesc = Label(go, "lbDesc");
+		return go;
+	}
+
+	static GameObject BuildVIPTimePanel()
+	{
+		GameObject go = Root("VIPTimePanel");
+		VIPTimePanel wnd = go.AddComponent<VIPTimePanel>();
+		wnd.m_btRenew = Button<UIButton>(go, "btRenew", 120, 50).gameObject;
+		wnd.m_btShowOtherVIP = Button<UIButton>(go, "btShowOtherVIP", 120, 50).gameObject;
+		Button<UIButton>(go, "btGet", 120, 50, go, "ClickGet");
+		wnd.m_cLeftTime = Add<CityTime>(go, "LeftTime");
+		wnd.m_cLeftTime.gameObject.AddComponent<UILabel>();
+		wnd.m_lbVipName = Label(go, "lbVipName");
+		wnd.m_lbPrivilege = Label(go, "lbPrivilege");
+		wnd.m_itemSlot = Add<ItemSlot>(go, "GiftSlot");
+		wnd.m_propDiamond = Add<PropItem>(go, "Diamond");
+		wnd.m_propDiamond.m_spIcon = Add<UISprite>(wnd.m_propDiamond.gameObject, "Icon");
+		wnd.m_propDiamond.m_lbCount = Label(wnd.m_propDiamond.gameObject, "Count");
+		wnd.m_priCount = Add<Number>(go, "PriCount");
+		return go;
+	}
+
+	static GameObject BuildVIPUpgradePanel()
+	{
+		GameObject go = Root("VIPUpgradePanel");
+		VIPUpgradePanel wnd = go.AddComponent<VIPUpgradePanel>();
+		wnd.m_btOpen = Button<UIButton>(go, "btOpen", 120, 50).gameObject;
+		wnd.m_vipItemList = Add<MyGrid>(go, "VipItemList").gameObject;
+		wnd.m_vipItemList.AddComponent<MarkControl>();
+		wnd.m_numPri = Add<Number>(go, "numPri");
+		wnd.m_oldPrice = Add<Number>(go, "oldPrice");
+		wnd.m_newPrice = Add<Number>(go, "newPrice");
+		wnd.m_giftSlot = Add<ItemSlot>(go, "GiftSlot");
+		wnd.m_lbVipName = Label(go, "lbVipName");
+		wnd.m_lbPriInfo = Label(go, "lbPriInfo");
+		wnd.m_lbDiamond = Label(go, "lbDiamond");
+		wnd.m_lbPlayerName = Label(go, "lbPlayerName");
+		return go;
+	}
+
+	static GameObject BuildVIPItem()
+	{
+		GameObject go = Root("VIPItem");
+		go.AddComponent<BoxCollider>().size = new Vector3(120, 50, 0);
+		go.AddComponent<VIPItem>().m_lbName = Label(go, "lbName");
+		Add<UISprite>(go, "Mark").gameObject.SetActive(false);
+		return go;
+	}
+
+	static GameObject BuildVIPCheckPanel()
+	{
+		GameObject go = Root("VIPCheckPanel");
+		go.AddComponent<VIPCheckPanel>().m_vipItemList = Add<MyGrid>(go, "VipItemList").gameObject;
+		Button<UIButton>(go, "btClose", 50, 50, go, "OnClose");
 		return go;
 	}
 

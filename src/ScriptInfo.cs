@@ -194,3 +194,63 @@ public static partial class ScriptInfo
 		return Find(r => r.iGrade == grade, ref row);
 	}
 }
+
+public struct G_VipPrivilege
+{
+	public int iID;
+	public int iPriType;		// E_VIP_Define
+	public float fPriProperty;	// 建筑特权为建筑ID
+	public byte[] cPrides;
+}
+
+// 每个等级的特权
+public struct G_VipPriList
+{
+	public int iGrade;
+	public int iPriNum;
+	public int[] iPriList;
+}
+
+// VIP等级，从低到高
+public struct G_VipGradeList
+{
+	public int iGradeNum;
+	public int[] iGradeList;
+}
+
+public struct G_NomalValue
+{
+	public int iType;	// 1为货币
+	public int iID;
+	public int iCount;
+}
+
+public struct G_BuildingBase
+{
+	public int iID;
+	public int iType;
+}
+
+public static partial class ScriptInfo
+{
+	public static int GetVipPrivilege(int id, ref G_VipPrivilege row)
+	{
+		return Find(r => r.iID == id, ref row);
+	}
+
+	public static int GetVipPriList(int grade, ref G_VipPriList row)
+	{
+		return Find(r => r.iGrade == grade, ref row);
+	}
+
+	public static int GetVipGradeList(ref G_VipGradeList row)
+	{
+		return Find(r => true, ref row);
+	}
+
+	// VIP4、VIP5的价格：减去当前等级剩余时间（按30天一个月）的价值，价格为负数，最多为0
+	public static void G_VIP4Cost(int iCurCost, int iNewCost, ref int iCost, ref long lLeftTime)
+	{
+		iCost = (int)Math.Min(0, iNewCost - iCurCost * lLeftTime / (30 * 86400));
+	}
+}

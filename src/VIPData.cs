@@ -26,13 +26,27 @@ public static class VIPData
 		return GetGrade() > 0;
 	}
 
+	// 已是等级表中最高级
+	public static bool IsVIPFull()
+	{
+		G_VipGradeList list = new G_VipGradeList();
+		ScriptInfo.GetVipGradeList(ref list);
+		return GetGrade() == list.iGradeList[list.iGradeNum - 1];
+	}
+
+	// 当前等级的表行
+	public static G_VipType GetVipType()
+	{
+		G_VipType vipType = new G_VipType();
+		ScriptInfo.GetVipTypeInfo(GetGrade(), ref vipType);
+		return vipType;
+	}
+
 	// 今天未领取的礼包，已领取为0
 	public static int GetGiftID()
 	{
 		if (!IsVIP() || Me.iVipGiftGot != 0)
 			return 0;
-		G_VipType vipType = new G_VipType();
-		ScriptInfo.GetVipTypeInfo(GetGrade(), ref vipType);
-		return vipType.iGiftID;
+		return GetVipType().iGiftID;
 	}
 }
