@@ -10,7 +10,7 @@ public class PropItem : MonoBehaviour
 	public void SetInfoNew(G_NomalValue value, int iWidth, int iHeight, string strText)
 	{
 		// 货币图标按ID：money_1 金币，money_2 钻石
-		m_spIcon.spriteName = value.iType == 1 ? "money_" + value.iID : Converter.RealTrim(Item.GetBase(value.iID).szIcon);
+		m_spIcon.spriteName = "money_" + value.iID;
 		if (iWidth != 0 && iHeight != 0)
 			GlobalMethod.AdjustIconSize(m_spIcon, iWidth, iHeight);
 		m_lbCount.text = strText + GlobalMethod.FormatValue(value.iCount);

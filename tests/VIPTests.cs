@@ -53,7 +53,7 @@ public class VIPTests : TownTest
 		VIPPayPanel.Create(3, false);
 		EngineLoop.Run(1f);
 		Assert.Equal("现价：[00ffff]240[-]钻石（300-60）", Text(Pay + "lbActivityCost"));
-		Assert.Equal("VIP持续时间增加[00ffff]0[-]个月", Text(Pay + "lbTimeTip"));
+		Assert.Equal("VIP持续时间增加[00ffff]2[-]个月", Text(Pay + "lbTimeTip"));
 		Assert.Equal(60, Find(Pay + "lbName").transform.localPosition.y);
 		Host.Click(Pay + "btClose");
 		Assert.False(Open("VIPPayPanel"));
