@@ -40,7 +40,7 @@ public static class GlobalMethod
 	// 图标缩放为 size 见方
 	public static void ScaleSprite(UISprite sp, int size)
 	{
-		sp.width = sp.height = size;
+		AdjustIconSize(sp, size, size);
 	}
 
 	public static void AdjustIconSize(UISprite sp, int width, int height)
