@@ -248,9 +248,11 @@ public static partial class ScriptInfo
 		return Find(r => true, ref row);
 	}
 
-	// VIP4、VIP5的价格：减去当前等级剩余时间（按30天一个月）的价值，价格为负数，最多为0
+	// VIP4、VIP5的价格：减去当前等级剩余时间的价值（当前价格 × 剩余时间 / 该等级时长），同等级续费不减；价格为负数，最多为0
 	public static void G_VIP4Cost(int iCurCost, int iNewCost, ref int iCost, ref long lLeftTime)
 	{
-		iCost = (int)Math.Min(0, iNewCost - iCurCost * lLeftTime / (30 * 86400));
+		G_VipType kCur = new G_VipType();
+		long lCredit = iCurCost != iNewCost && Find(r => r.iDiamod == iCurCost, ref kCur) != 0 ? iCurCost * lLeftTime / (kCur.iTime * 86400L) : 0;
+		iCost = (int)Math.Min(0, iNewCost - lCredit);
 	}
 }

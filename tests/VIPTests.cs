@@ -36,11 +36,12 @@ public class VIPTests : TownTest
 	[Fact]
 	public void PayPopupProratesVip4AndBuys()
 	{
+		Vip(3, 20, 534);	// 300 for 90 days: 20 days are worth 66
 		VIPPayPanel.Create(4, true);
 		EngineLoop.Run(1f);
 		Assert.Equal("VIP4", Text(Pay + "lbName"));
 		Assert.Equal("vip_4", Get<UISprite>(Pay + "Icon").spriteName);
-		Assert.Equal("原价：[00ffff]500[-]钻石", Text(Pay + "lbNomalCost"));
+		Assert.Equal("原价：[00ffff]534[-]钻石", Text(Pay + "lbNomalCost"));
 		Host.Click(Pay + "btBuy");
 		Assert.Equal((CMD_GAME.SUB_G_VIP_BUY, 4, (byte)1), Sent(1));
 		Assert.False(Open("VIPPayPanel"));
@@ -83,15 +84,21 @@ public class VIPTests : TownTest
 	}
 
 	[Fact]
-	public void ProratedPriceNeverBelowZero()
+	public void Vip5CreditsVip4sOwnLengthAndRenewalGetsNoCredit()
 	{
-		// VIP4's 70 days are worth more than VIP5's price: it costs nothing.
-		Vip(4, 70, 0);
+		Vip(4, 45, 975);	// 600 for 120 days: 45 days are worth 225
 		VIPPayPanel.Create(5, true);
 		EngineLoop.Run(1f);
-		Assert.Equal("原价：[00ffff]0[-]钻石", Text(Pay + "lbNomalCost"));
+		Assert.Equal("原价：[00ffff]975[-]钻石", Text(Pay + "lbNomalCost"));
 		Host.Click(Pay + "btBuy");
 		Assert.Equal((CMD_GAME.SUB_G_VIP_BUY, 5, (byte)1), Sent(1));
+
+		Vip(4, 40, 100);
+		VIPPayPanel.Create(4, true);
+		EngineLoop.Run(1f);
+		Assert.Equal("原价：[00ffff]600[-]钻石", Text(Pay + "lbNomalCost"));
+		Host.Click(Pay + "btBuy");
+		Assert.Equal("钻石不足，是否前往充值？", Text("MessageBox/Text"));
 	}
 
 	[Fact]
@@ -142,14 +149,14 @@ public class VIPTests : TownTest
 	[Fact]
 	public void TimePanelAtTopGradeWithGiftClaimedCountsDown()
 	{
-		Vip(5, 0);
-		SetMe(me => { me.lVipEndTime += 90; me.iVipGiftGot = 1; return me; });
+		Vip(5, 20);
+		SetMe(me => { me.iVipGiftGot = 1; return me; });
 		VIPTimePanel.Create();
 		EngineLoop.Run(1f);
 		Assert.Equal("[934e01]您现在是 [-][ffa000]VIP5[-]", Text(T + "lbVipName"));
-		Assert.Equal("00:02", Text(T + "LeftTime"));
-		EngineLoop.Run(31f);
-		Assert.Equal("00:01", Text(T + "LeftTime"));
+		Assert.Equal("480:00", Text(T + "LeftTime"));
+		EngineLoop.Run(61f);
+		Assert.Equal("479:59", Text(T + "LeftTime"));
 		Assert.Equal(5005, Get<ItemSlot>(T + "GiftSlot").Obj.Data.iID);
 		Host.Click(T + "btGet");
 		Assert.Equal("今天您已领取过礼包，明天再来吧！", LastToast());
@@ -159,17 +166,18 @@ public class VIPTests : TownTest
 	[Fact]
 	public void UpgradePanelListsHigherGradesAndOpensPayInUpgradeMode()
 	{
+		Vip(3, 20);
 		VIPUpgradePanel.Create();
 		EngineLoop.Run(1f);
 		Assert.Equal(new[] { "VIP4", "VIP5" }, Find(U + "VipItemList").GetComponentsInChildren<VIPItem>().Select(v => v.name));
 		Assert.True(Find(U + "VipItemList/VIP4/Mark").activeSelf);
 		Assert.Equal("VIP4特权:", Text(U + "lbVipName"));
-		Assert.Equal(("4", "600", "500"), (Num(U + "numPri"), Num(U + "oldPrice"), Num(U + "newPrice")));
+		Assert.Equal(("4", "600", "534"), (Num(U + "numPri"), Num(U + "oldPrice"), Num(U + "newPrice")));
 		Assert.Equal(5004, Get<ItemSlot>(U + "GiftSlot").Obj.Data.iID);
 		Assert.Equal("亲爱的林风,您现在是VIP3会员！", Text(U + "lbPlayerName"));
 
 		Host.Click(U + "VipItemList/VIP5");
-		Assert.Equal(("5", "1200", "1100"), (Num(U + "numPri"), Num(U + "oldPrice"), Num(U + "newPrice")));
+		Assert.Equal(("5", "1200", "1134"), (Num(U + "numPri"), Num(U + "oldPrice"), Num(U + "newPrice")));
 		Host.Click(U + "btOpen");
 		Assert.Equal("VIP5", Text(Pay + "lbName"));
 		Host.Click(Pay + "btBuy");
