@@ -44,6 +44,9 @@ public static class Prefabs
 
 		// 组队副本
 		{ "DynamicPrefabs/WndTeamDuplicate", BuildWndTeamDuplicate },
+		{ "DynamicPrefabs/WndTeamRoom", () => Root("WndTeamRoom").AddComponent<WndTeamRoom>().gameObject },
+		{ "DynamicPrefabs/WndInvite", BuildWndInvite },
+		{ "DynamicPrefabs/Social/InviteList", Row<InviteList> },
 	};
 
 	public static GameObject Build(string path)
@@ -360,10 +363,30 @@ public static class Prefabs
 		WndTeamDuplicate wnd = go.AddComponent<WndTeamDuplicate>();
 		wnd.mSortRoom = Add<SortRoom>(go, "SortRoom");
 		wnd.mSortRoom.mSceneID = -1;
-		wnd.mSortRoom.mLimitList = Add<UIPopupList>(wnd.mSortRoom.gameObject, "LimitList");
+		wnd.mSortRoom.mLimitList = Button<UIPopupList>(wnd.mSortRoom.gameObject, "LimitList", 160, 40);
 		wnd.mSortRoom.mLimitList.textLabel = Label(wnd.mSortRoom.mLimitList.gameObject, "Label");
 		Add<RefreshRoomList>(go, "RefreshRoomList");
 		wnd.mRoomList = Child(go, "RoomList");
+		return go;
+	}
+
+	static GameObject BuildWndInvite()
+	{
+		GameObject go = Root("WndInvite");
+		go.AddComponent<WndInvite>().mUserList = Add<UIPanel>(go, "UserList").gameObject;
+		return go;
+	}
+
+	// 社交列表的一行：名字、选中框和按钮栏
+	static GameObject Row<T>() where T : UserList
+	{
+		GameObject go = Root(typeof(T).Name);
+		go.AddComponent<BoxCollider>().size = new Vector3(420, 50, 0);
+		T row = go.AddComponent<T>();
+		row.mLbName = Label(go, "Name");
+		row.mSelect = Add<UISprite>(go, "Select").gameObject;
+		row.mSelect.SetActive(false);
+		row.mButtons = Child(go, "Buttons");
 		return go;
 	}
 

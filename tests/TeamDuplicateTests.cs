@@ -69,8 +69,9 @@ public class TeamDuplicateTests : TownTest
 		Open();
 		Assert.Equal(new[] { "4 寒冰殿 3人", "3 落雁谷 1人", "1 黑风洞 2人", "2 寒冰殿 4人", "5 黑风洞 4人" }, Rows());
 
-		Filter.selection = "寒冰殿";
-		EngineLoop.RunFrame();
+		Host.Click(W + "SortRoom/LimitList");
+		Assert.True(Host.Click(W + "SortRoom/LimitList/寒冰殿"));
+		Assert.Null(Find(W + "SortRoom/LimitList/全部"));
 		Assert.Equal(new[] { "4 寒冰殿 3人", "2 寒冰殿 4人" }, Rows());
 		Assert.Equal(5, TeamDuplicateData.mRoomList.Count);
 
@@ -78,8 +79,8 @@ public class TeamDuplicateTests : TownTest
 		TeamDuplicateData.mRoomList[6] = new CMD_G_TeamDuplicateRoom { iRoomID = 6, iSceneID = 103, iCount = 1 };
 		Host.Click("Town/PanelUI/Button - TeamDuplicate");
 		Assert.Equal(new[] { "4 寒冰殿 3人", "6 寒冰殿 1人", "2 寒冰殿 4人" }, Rows());
-		Filter.selection = "全部";
-		EngineLoop.RunFrame();
+		Host.Click(W + "SortRoom/LimitList");
+		Host.Click(W + "SortRoom/LimitList/全部");
 		Assert.Equal(6, Rows().Length);
 	}
 
@@ -101,7 +102,7 @@ public class TeamDuplicateTests : TownTest
 		Assert.Equal(0, TeamDuplicateData.mRewardCount);
 
 		Assert.Equal(TeamWindowEnum.NULL, TeamDuplicateData.mWindowState);
-		MasterWnd.Wnd = new GameObject("WndTeamRoom").AddComponent<WndTeamRoom>();
+		MasterWnd.Create("WndTeamRoom");
 		Assert.Equal(TeamWindowEnum.Room, TeamDuplicateData.mWindowState);
 
 		TeamDuplicateData.mAutoCheck = true;
@@ -124,27 +125,14 @@ public class TeamDuplicateTests : TownTest
 		WndInvite.mSceneID = 101;
 		WndInvite.mDifficulty = 1;
 
-		InviteList row = Row(SocialType.InviteClan, SocialData.mClan[10010]);
-		Assert.Equal("邀请", Find("Row/Buttons/ButtonInviteFighting").GetComponentInChildren<UILabel>().text);
-		Host.Click("Row/Buttons/ButtonInviteFighting");
+		MasterWnd.Create("WndInvite");
+		Assert.Equal("邀请", Text("WndInvite/UserList/10010/Buttons/ButtonInviteFighting/UILabel"));
+		Host.Click("WndInvite/UserList/10010/Buttons/ButtonInviteFighting");
 		Assert.Equal("玩家会长已在您的房间里!", LastToast());
 		Assert.Empty(Server.WaitFor(1, 200));
 
-		row.Create(SocialType.InviteFriend, (CMD_G_FriendData)SocialData.mFriends[10003]);
-		Host.Click("Row/Buttons/ButtonInviteFighting");
+		Host.Click("WndInvite/UserList/10003/Buttons/ButtonInviteFighting");
 		Assert.Equal((CMD_GAME.MAIN_G_TEAM_DUPLICATE, CMD_GAME.SUB_G_TEAMDUPLICATE_INVITEPLAYER), (Server.WaitFor(1)[0].Main, Server.Messages[0].Sub));
 		Assert.Equal(new[] { (int)Host.UserID, 10003, 7, 101, 1, 22 }, new[] { 0, 4, 8, 12, 16, 20 }.Select(o => Int(1, o)));
-	}
-
-	static InviteList Row(SocialType type, object data)
-	{
-		GameObject go = new GameObject("Row");
-		InviteList row = go.AddComponent<InviteList>();
-		row.mLbName = new GameObject("Name").AddComponent<UILabel>();
-		row.mSelect = new GameObject("Select");
-		row.mButtons = new GameObject("Buttons");
-		row.mButtons.transform.SetParent(go.transform);
-		row.Create(type, (CMD_G_FriendData)data);
-		return row;
 	}
 }

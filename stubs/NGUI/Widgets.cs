@@ -130,6 +130,36 @@ public class UIPopupList : MonoBehaviour
     {
         if (string.IsNullOrEmpty(selected) && items.Count > 0) selection = items[0];
     }
+
+    readonly List<GameObject> entries = new List<GameObject>();
+
+    // As NGUI: a click opens the items, each a clickable label named after it; a second click closes them.
+    void OnClick()
+    {
+        if (entries.Count > 0) { Close(); return; }
+        foreach (var item in items)
+        {
+            var entry = NGUITools.AddChild<UILabel>(gameObject);
+            entry.name = entry.text = item;
+            NGUITools.AddWidgetCollider(entry.gameObject);
+            var message = entry.gameObject.AddComponent<UIButtonMessage>();
+            message.target = gameObject;
+            message.functionName = "OnItemClick";
+            entries.Add(entry.gameObject);
+        }
+    }
+
+    void OnItemClick(GameObject entry)
+    {
+        Close();
+        selection = entry.name;
+    }
+
+    void Close()
+    {
+        foreach (var entry in entries) NGUITools.Destroy(entry);
+        entries.Clear();
+    }
 }
 
 public class UIButtonMessage : MonoBehaviour
