@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text;
+using System.Threading;
 using UnityEngine;
 
 /////////////////////////////////////////////////////
@@ -114,10 +115,12 @@ public static class Host
 		return null;
 	}
 
-	// As the player's hand would: a click, then a second of frames.
+	// As the player's hand would: a click, then a second of frames; the server's answers to the click
+	// come in meanwhile.
 	public static bool Click(string path)
 	{
 		bool hit = UICamera.Click(Find(path));
+		Thread.Sleep(30);
 		EngineLoop.Run(1f);
 		return hit;
 	}

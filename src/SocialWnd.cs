@@ -25,6 +25,14 @@ public class SocialWnd : MonoBehaviour
 		mWnd = null;
 	}
 
+	// 刷新已打开的该类社交窗口
+	public static void UpdateDisplay<T>(object obj) where T : SocialWnd
+	{
+		T wnd = mWnd != null ? mWnd.GetComponent<T>() : null;
+		if (wnd != null)
+			wnd.UpdateDisplay(obj);
+	}
+
 	public virtual void UpdateDisplay(object obj = null)
 	{
 	}

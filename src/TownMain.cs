@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /////////////////////////////////////////////////////
-// 主城场景：创建主界面
+// 主城场景：创建主界面，每帧处理服务器的消息
 /////////////////////////////////////////////////////
 public class TownMain : MonoBehaviour
 {
@@ -23,5 +23,11 @@ public class TownMain : MonoBehaviour
 	void Start()
 	{
 		MainUI.Create(gameObject);
+	}
+
+	// 每帧处理服务器发来的消息
+	void Update()
+	{
+		HandleGameNetMessage.Update();
 	}
 }

@@ -348,17 +348,17 @@ public class WndSocial : SocialWnd
 
 	private void ButtonChangeType(GameObject go)
 	{
-		// The string name matches the StartCoroutine("initDisplay") call in PrepareInit; only
-		// coroutines started by name can be stopped this way.
-		StopCoroutine("initDisplay");
-		GlobalMethod.DestroyChildren(mUserList.transform);
-		liUser.Clear();
 		int result = 0;
 		// Each top tab button's GameObject name must be its SocialType number. An unparsable name
 		// yields 0.
 		int.TryParse(go.name, out result);
 		if ((int)mType != result)
 		{
+			// The string name matches the StartCoroutine("initDisplay") call in PrepareInit; only
+			// coroutines started by name can be stopped this way.
+			StopCoroutine("initDisplay");
+			GlobalMethod.DestroyChildren(mUserList.transform);
+			liUser.Clear();
 			AudioMain.PlaySoundAudio(AudioMain.AUDIO_NAME_TAG_SHIFT, AudioMain.STYLE.New);
 			mType = (SocialType)result;
 			InterfaceInit(mType);

@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -49,7 +51,7 @@ public class SocialTests : TownTest
 		Assert.False(Shown(W + "ButtonAcceptAll"));
 		Assert.Equal((CMD_GAME.MAIN_G_FRIEND_EVENT, CMD_GAME.SUB_G_FRIEND_LINE), Sent(1));
 		Assert.Equal(Host.UserID, BitConverter.ToUInt32(Server.Messages[0].Payload, 0));
-		Assert.Empty(Rows());
+		Assert.Equal(new[] { "安琪", "李四", "王五", "张三" }, Rows());
 	}
 
 	[Fact]
@@ -57,15 +59,18 @@ public class SocialTests : TownTest
 	{
 		Host.StartTown();
 		SocialData.mFriendsRequest.Clear();
+		// A second client, sending as the friend 王五, is online.
+		BinaryWriter friend = new BinaryWriter(new TcpClient("localhost", Server.Port).GetStream());
+		byte[] arg = Converter.Struct2Bytes(new CMD_G_Friend_ARG { dwUserID = 10004 });
+		friend.Write((ushort)CMD_GAME.MAIN_G_FRIEND_EVENT);
+		friend.Write((ushort)CMD_GAME.SUB_G_FRIEND_LINE);
+		friend.Write(arg.Length);
+		friend.Write(arg);
+		friend.Flush();
+		Server.WaitFor(1);
 		Host.Click(UI + "btnFriend");
-		Wnd.UpdateDisplay(SocialType.BlackList);
-		EngineLoop.Run(1f);
-		Assert.Empty(Rows());
-
-		Wnd.UpdateDisplay(SocialType.Friend);
-		EngineLoop.Run(1f);
-		Assert.Equal(new[] { "王五", "张三", "安琪", "李四" }, Rows());
-		Assert.Equal(new Vector3(206, -25 - 2 * 53, 0), Find(W + "UserList/10005").transform.localPosition);
+		Assert.Equal(new[] { "王五", "安琪", "李四", "张三" }, Rows());
+		Assert.Equal(new Vector3(206, -25 - 2 * 53, 0), Find(W + "UserList/10003").transform.localPosition);
 		Assert.Equal(Color.grey, Get<UILabel>(W + "UserList/10003/Name").color);
 		Assert.Equal(0, Get<UIDraggablePanel>(W + "UserList").resetCount);
 
@@ -195,6 +200,7 @@ public class SocialTests : TownTest
 	[Fact]
 	public void VisitChecksTheDaysCounts()
 	{
+		Host.StartTown();
 		GameObject go = new GameObject("Item", typeof(BoxCollider), typeof(UIImageButton));
 		BtSeekItem item = go.AddComponent<BtSeekItem>();
 		item.Init(SeekType.SeekType_Friend, new UserInfo { dwUserID = 10002, iStatus = 1 });
@@ -215,10 +221,10 @@ public class SocialTests : TownTest
 
 		item.Init(SeekType.SeekType_Friend, new UserInfo { dwUserID = 10002 });
 		PlayerData.GlobalData[(int)DATA_ID_INDEX.SEEK] = new C_SeekData { iGoodWillTimes = 4 };
-		UICamera.Click(go);
+		Host.Click("Item");
 		Assert.Equal((CMD_GAME.MAIN_G_SEEK, CMD_GAME.SUB_G_SEEK_GOODWILL), Sent(2));
-		BtSeekItem.SeSeekedState();
 		Assert.False(go.activeSelf);
+		Assert.Equal(5, ((C_SeekData)PlayerData.GlobalData[(int)DATA_ID_INDEX.SEEK]).iGoodWillTimes);
 	}
 
 	[Fact]

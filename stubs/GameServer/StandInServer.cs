@@ -1,8 +1,12 @@
 // Stand-in for the game server: it listens on this machine and prints one line per message the
-// client sends (main command, sub command, payload length, payload bytes). It sends no replies.
+// client sends (main command, sub command, payload length, payload bytes). It answers, from who is
+// connected, just the two messages whose answers the client waits for: a friend-line request (the ids
+// of the users connected now) and a visit (its confirmation). A connection is known by the dwUserID
+// that its messages carry at the start of their payload.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -25,6 +29,9 @@ namespace GameServer
 	{
 		readonly TcpListener listener;
 		readonly List<Message> messages = new List<Message>();
+		readonly Dictionary<TcpClient, uint> users = new Dictionary<TcpClient, uint>();
+		// Main commands whose payloads begin with the sender's dwUserID: clan, friend events, visits, VIP, team dungeon
+		static readonly int[] userMains = { 8, 9, 10, 12, 15 };
 		public event Action<Message> Received;
 
 		public StandInServer(int port)
@@ -63,6 +70,7 @@ namespace GameServer
 				while (true)
 				{
 					TcpClient client = listener.AcceptTcpClient();
+					client.NoDelay = true;
 					new Thread(() => Read(client)) { IsBackground = true }.Start();
 				}
 			}
@@ -80,14 +88,35 @@ namespace GameServer
 				{
 					Message msg = new Message { Main = reader.ReadUInt16(), Sub = reader.ReadUInt16() };
 					msg.Payload = reader.ReadBytes(reader.ReadInt32());
+					if (msg.Payload.Length >= 4 && (userMains.Contains(msg.Main) || msg.Main == 2 && msg.Sub == 22))	// 2/22: a player's info
+						lock (users) users[client] = BitConverter.ToUInt32(msg.Payload, 0);
 					lock (messages) messages.Add(msg);
 					if (Received != null)
 						Received(msg);
+					Answer(client, msg);
 				}
 			}
 			catch (IOException) { }
 			catch (ObjectDisposedException) { }
+			lock (users) users.Remove(client);
 			client.Close();
+		}
+
+		void Answer(TcpClient client, Message msg)
+		{
+			byte[] answer;
+			if (msg.Main == 9 && msg.Sub == 1)
+				lock (users) answer = users.Values.Distinct().SelectMany(BitConverter.GetBytes).ToArray();
+			else if (msg.Main == 10)
+				answer = msg.Payload;
+			else
+				return;
+			BinaryWriter writer = new BinaryWriter(client.GetStream());
+			writer.Write((ushort)msg.Main);
+			writer.Write((ushort)msg.Sub);
+			writer.Write(answer.Length);
+			writer.Write(answer);
+			writer.Flush();
 		}
 
 		static void Main(string[] args)
