@@ -67,6 +67,13 @@ public static class Host
 		AddFriend(SocialData.mFriends, 10005, "安琪", 0);
 		AddFriend(SocialData.mFriendsRequest, 10007, "赵六", 1);
 		PlayerData.GlobalData[(int)DATA_ID_INDEX.SEEK] = new C_SeekData { iGoodWillTimes = 2, iSpiteTimes = 1 };
+		AddSeek(DATA_ID_INDEX.SEEK_FRIEND, 10002, "张三", 18, 0);
+		AddSeek(DATA_ID_INDEX.SEEK_FRIEND, 10003, "李四", 15, 1);
+		AddSeek(DATA_ID_INDEX.SEEK_FRIEND, 10004, "王五", 11, 0);
+		AddSeek(DATA_ID_INDEX.SEEK_SPITE, 10020, "孙八", 14, 0);
+		AddSeek(DATA_ID_INDEX.SEEK_SPITE, 10021, "周九", 20, 0);
+		AddSeek(DATA_ID_INDEX.SEEK_RECORD, 10003, "李四", 15, 1);
+		AddSeek(DATA_ID_INDEX.SEEK_RECORD, 10021, "周九", 20, 0);
 		TeamDuplicateData.Destroy();
 		foreach (int id in new[] { 101, 102, 103 })
 			TeamDuplicateData.mScenesInfo[id] = new TeamDuplicateSceneData { mSceneInfo = new CMD_G_TeamDuplicateScene { iSceneID = id } };
@@ -81,6 +88,11 @@ public static class Host
 	static void AddFriend(XMap<uint, object> list, uint id, string name, int status)
 	{
 		list[id] = new CMD_G_FriendData { dwF_UID = id, cF_NickName = name, iF_Status = status };
+	}
+
+	static void AddSeek(DATA_ID_INDEX index, uint id, string name, int level, int status)
+	{
+		PlayerData.GlobalData[(int)index, id] = new UserInfo { dwUserID = id, cUserName = name, iLevel = level, iStatus = status };
 	}
 
 	static void AddLockedFunc(MainUI.FUNC f, int grade, int task)

@@ -20,6 +20,9 @@ public enum DATA_ID_INDEX
 	ACTIVITY = 13,
 	ITEM = 14,
 	SEEK = 33,			// 探访次数
+	SEEK_FRIEND = 34,	// 今天可善意探访的玩家（UserInfo），其后按 SeekType 是可恶意探访的
+	SEEK_SPITE = 35,
+	SEEK_RECORD = 36,	// 今天的来访者（UserInfo）
 }
 
 /////////////////////////////////////////////////////

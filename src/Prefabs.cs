@@ -41,6 +41,9 @@ public static class Prefabs
 		{ "DynamicPrefabs/Social/WndSocial", BuildWndSocial },
 		{ "DynamicPrefabs/Social/FriendList", BuildFriendList },
 		{ "DynamicPrefabs/Visit/FriendButton", BuildFriendButton },
+		// 探访与探访记录
+		{ "DynamicPrefabs/Visit/VisitWnd", BuildVisitWnd },
+		{ "DynamicPrefabs/Visit/VisitRecordWnd", BuildVisitRecordWnd },
 
 		// 组队副本
 		{ "DynamicPrefabs/WndTeamDuplicate", BuildWndTeamDuplicate },
@@ -351,6 +354,35 @@ public static class Prefabs
 		GameObject go = Root("FriendButton");
 		go.AddComponent<BoxCollider>().size = new Vector3(64, 64, 0);
 		go.AddComponent<FriendButton>().m_spIcon = Add<UISprite>(go, "Icon");
+		return go;
+	}
+
+	// 探访窗口：今天可探访的玩家，每人一行探访按钮
+	static GameObject BuildVisitWnd()
+	{
+		GameObject go = Root("VisitWnd");
+		foreach (SeekType type in new[] { SeekType.SeekType_Friend, SeekType.SeekType_Spite })
+			foreach (UserInfo info in PlayerData.GlobalData.GetDict((int)DATA_ID_INDEX.SEEK_FRIEND + (int)type).Values)
+				Button<UIImageButton>(go, info.dwUserID.ToString(), 420, 50).gameObject.AddComponent<BtSeekItem>().Init(type, info);
+		return go;
+	}
+
+	// 探访记录窗口：今天的来访者，每人一行
+	static GameObject BuildVisitRecordWnd()
+	{
+		GameObject go = Root("VisitRecordWnd");
+		int i = 0;
+		foreach (UserInfo info in PlayerData.GlobalData.GetDict((int)DATA_ID_INDEX.SEEK_RECORD).Values)
+		{
+			GameObject row = Child(go, info.dwUserID.ToString());
+			row.AddComponent<BoxCollider>().size = new Vector3(420, 50, 0);
+			Label(row, "LabelName");
+			Label(row, "LabelLevel");
+			BtnSeekInfo seek = row.AddComponent<BtnSeekInfo>();
+			seek.mSpSeekBg = Add<UISprite>(row, "SeekBg");
+			seek.mLbSeek = Label(row, "LbSeek", "已探访");
+			seek.SetPlayerInfo(info, i++);
+		}
 		return go;
 	}
 

@@ -9,6 +9,7 @@ public class SocialTests : TownTest
 {
 	const string UI = "Town/PanelUI/";
 	const string W = "WndSocial/";
+	const string L = UI + "FriendButtonList/DragItem/";
 
 	static WndSocial Wnd
 	{
@@ -172,7 +173,6 @@ public class SocialTests : TownTest
 	public void FriendButtonsOpenByLevelAndHideOnFocusLoss()
 	{
 		Host.StartTown();
-		const string L = UI + "FriendButtonList/DragItem/";
 		Assert.False(Shown(UI + "FriendButtonList/DragItem"));
 		Host.Click(UI + "FriendButtonList");
 		Assert.Equal(new[] { "sys_12", "sys_38", "sys_39" }, new[] { "BtnFriend", "BtnVisit", "BtnVisitRecord" }
@@ -201,49 +201,40 @@ public class SocialTests : TownTest
 	public void VisitChecksTheDaysCounts()
 	{
 		Host.StartTown();
-		GameObject go = new GameObject("Item", typeof(BoxCollider), typeof(UIImageButton));
-		BtSeekItem item = go.AddComponent<BtSeekItem>();
-		item.Init(SeekType.SeekType_Friend, new UserInfo { dwUserID = 10002, iStatus = 1 });
-		Assert.False(go.activeSelf);
-		item.Init(SeekType.SeekType_Friend, new UserInfo { dwUserID = 10002, iStatus = 0 });
-		Assert.True(go.activeSelf);
+		Host.Click(UI + "FriendButtonList");
+		Host.Click(L + "BtnVisit");
+		Assert.False(Shown("VisitWnd/10003"));
+		Assert.True(Shown("VisitWnd/10004") && Shown("VisitWnd/10020"));
 
-		PlayerData.GlobalData[(int)DATA_ID_INDEX.SEEK] = new C_SeekData { iGoodWillTimes = 5, iSpiteTimes = 3 };
-		UICamera.Click(go);
-		Assert.Equal("善意探访次数不足！", LastToast());
-		item.Init(SeekType.SeekType_Spite, new UserInfo { dwUserID = 10002 });
-		UICamera.Click(go);
+		PlayerData.GlobalData[(int)DATA_ID_INDEX.SEEK] = new C_SeekData { iGoodWillTimes = 4, iSpiteTimes = 3 };
+		Host.Click("VisitWnd/10020");
 		Assert.Equal("恶意探访次数不足！", LastToast());
-		PlayerData.GlobalData[(int)DATA_ID_INDEX.SEEK] = new C_SeekData { iGoodWillTimes = 5, iSpiteTimes = 3, iAddSpiteTimes = 1 };
-		UICamera.Click(go);
-		Assert.Equal((CMD_GAME.MAIN_G_SEEK, CMD_GAME.SUB_G_SEEK_SPITE), Sent(1));
+		Host.Click("VisitWnd/10002");
+		Assert.Equal((CMD_GAME.MAIN_G_SEEK, CMD_GAME.SUB_G_SEEK_GOODWILL), Sent(1));
 		Assert.Equal(10002u, BitConverter.ToUInt32(Server.Messages[0].Payload, 4));
+		Assert.False(Shown("VisitWnd/10002"));
+		Host.Click("VisitWnd/10004");
+		Assert.Equal("善意探访次数不足！", LastToast());
 
-		item.Init(SeekType.SeekType_Friend, new UserInfo { dwUserID = 10002 });
-		PlayerData.GlobalData[(int)DATA_ID_INDEX.SEEK] = new C_SeekData { iGoodWillTimes = 4 };
-		Host.Click("Item");
-		Assert.Equal((CMD_GAME.MAIN_G_SEEK, CMD_GAME.SUB_G_SEEK_GOODWILL), Sent(2));
-		Assert.False(go.activeSelf);
-		Assert.Equal(5, ((C_SeekData)PlayerData.GlobalData[(int)DATA_ID_INDEX.SEEK]).iGoodWillTimes);
+		PlayerData.GlobalData[(int)DATA_ID_INDEX.SEEK] = new C_SeekData { iSpiteTimes = 3, iAddSpiteTimes = 1 };
+		Host.Click("VisitWnd/10021");
+		Assert.Equal((CMD_GAME.MAIN_G_SEEK, CMD_GAME.SUB_G_SEEK_SPITE), Sent(2));
+		Assert.False(Shown("VisitWnd/10021"));
 	}
 
 	[Fact]
 	public void VisitorRowShowsAndAsksForInfo()
 	{
-		GameObject go = new GameObject("Row", typeof(BoxCollider));
-		new GameObject("LabelName", typeof(UILabel)).transform.SetParent(go.transform);
-		new GameObject("LabelLevel", typeof(UILabel)).transform.SetParent(go.transform);
-		BtnSeekInfo row = go.AddComponent<BtnSeekInfo>();
-		row.mSpSeekBg = new GameObject("Bg").AddComponent<UISprite>();
-		row.mLbSeek = new GameObject("Seek").AddComponent<UILabel>();
-		row.SetPlayerInfo(new UserInfo { dwUserID = 10003, cUserName = "李四", iLevel = 15, iStatus = 1 }, 0);
-		Assert.Equal("李四", Text("Row/LabelName"));
-		Assert.Equal("Lv.15", Text("Row/LabelLevel"));
-		Assert.True(row.mSpSeekBg.gameObject.activeSelf && row.mLbSeek.gameObject.activeSelf);
-		UICamera.Click(go);
+		const string R = "VisitRecordWnd/10003/";
+		Host.StartTown();
+		Host.Click(UI + "FriendButtonList");
+		Host.Click(L + "BtnVisitRecord");
+		Assert.Equal("李四", Text(R + "LabelName"));
+		Assert.Equal("Lv.15", Text(R + "LabelLevel"));
+		Assert.True(Shown(R + "SeekBg") && Shown(R + "LbSeek"));
+		Assert.False(Shown("VisitRecordWnd/10021/SeekBg") || Shown("VisitRecordWnd/10021/LbSeek"));
+		Host.Click("VisitRecordWnd/10003");
 		Assert.Equal((CMD_GAME.MAIN_G_MASTER, CMD_GAME.SUB_G_MASTER_INFO), Sent(1));
 		Assert.Equal(10003u, BitConverter.ToUInt32(Server.Messages[0].Payload, 4));
-		row.SetPlayerInfo(new UserInfo { iStatus = 0 }, 0);
-		Assert.False(row.mSpSeekBg.gameObject.activeSelf || row.mLbSeek.gameObject.activeSelf);
 	}
 }
