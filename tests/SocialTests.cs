@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -7,6 +9,7 @@ public class SocialTests : TownTest
 {
 	const string UI = "Town/PanelUI/";
 	const string W = "WndSocial/";
+	const string L = UI + "FriendButtonList/DragItem/";
 
 	static WndSocial Wnd
 	{
@@ -49,7 +52,7 @@ public class SocialTests : TownTest
 		Assert.False(Shown(W + "ButtonAcceptAll"));
 		Assert.Equal((CMD_GAME.MAIN_G_FRIEND_EVENT, CMD_GAME.SUB_G_FRIEND_LINE), Sent(1));
 		Assert.Equal(Host.UserID, BitConverter.ToUInt32(Server.Messages[0].Payload, 0));
-		Assert.Empty(Rows());
+		Assert.Equal(new[] { "安琪", "李四", "王五", "张三" }, Rows());
 	}
 
 	[Fact]
@@ -57,15 +60,18 @@ public class SocialTests : TownTest
 	{
 		Host.StartTown();
 		SocialData.mFriendsRequest.Clear();
+		// A second client, sending as the friend 王五, is online.
+		BinaryWriter friend = new BinaryWriter(new TcpClient("localhost", Server.Port).GetStream());
+		byte[] arg = Converter.Struct2Bytes(new CMD_G_Friend_ARG { dwUserID = 10004 });
+		friend.Write((ushort)CMD_GAME.MAIN_G_FRIEND_EVENT);
+		friend.Write((ushort)CMD_GAME.SUB_G_FRIEND_LINE);
+		friend.Write(arg.Length);
+		friend.Write(arg);
+		friend.Flush();
+		Server.WaitFor(1);
 		Host.Click(UI + "btnFriend");
-		Wnd.UpdateDisplay(SocialType.BlackList);
-		EngineLoop.Run(1f);
-		Assert.Empty(Rows());
-
-		Wnd.UpdateDisplay(SocialType.Friend);
-		EngineLoop.Run(1f);
-		Assert.Equal(new[] { "王五", "张三", "安琪", "李四" }, Rows());
-		Assert.Equal(new Vector3(206, -25 - 2 * 53, 0), Find(W + "UserList/10005").transform.localPosition);
+		Assert.Equal(new[] { "王五", "安琪", "李四", "张三" }, Rows());
+		Assert.Equal(new Vector3(206, -25 - 2 * 53, 0), Find(W + "UserList/10003").transform.localPosition);
 		Assert.Equal(Color.grey, Get<UILabel>(W + "UserList/10003/Name").color);
 		Assert.Equal(0, Get<UIDraggablePanel>(W + "UserList").resetCount);
 
@@ -167,7 +173,6 @@ public class SocialTests : TownTest
 	public void FriendButtonsOpenByLevelAndHideOnFocusLoss()
 	{
 		Host.StartTown();
-		const string L = UI + "FriendButtonList/DragItem/";
 		Assert.False(Shown(UI + "FriendButtonList/DragItem"));
 		Host.Click(UI + "FriendButtonList");
 		Assert.Equal(new[] { "sys_12", "sys_38", "sys_39" }, new[] { "BtnFriend", "BtnVisit", "BtnVisitRecord" }
@@ -195,49 +200,41 @@ public class SocialTests : TownTest
 	[Fact]
 	public void VisitChecksTheDaysCounts()
 	{
-		GameObject go = new GameObject("Item", typeof(BoxCollider), typeof(UIImageButton));
-		BtSeekItem item = go.AddComponent<BtSeekItem>();
-		item.Init(SeekType.SeekType_Friend, new UserInfo { dwUserID = 10002, iStatus = 1 });
-		Assert.False(go.activeSelf);
-		item.Init(SeekType.SeekType_Friend, new UserInfo { dwUserID = 10002, iStatus = 0 });
-		Assert.True(go.activeSelf);
+		Host.StartTown();
+		Host.Click(UI + "FriendButtonList");
+		Host.Click(L + "BtnVisit");
+		Assert.False(Shown("VisitWnd/10003"));
+		Assert.True(Shown("VisitWnd/10004") && Shown("VisitWnd/10020"));
 
-		PlayerData.GlobalData[(int)DATA_ID_INDEX.SEEK] = new C_SeekData { iGoodWillTimes = 5, iSpiteTimes = 3 };
-		UICamera.Click(go);
-		Assert.Equal("善意探访次数不足！", LastToast());
-		item.Init(SeekType.SeekType_Spite, new UserInfo { dwUserID = 10002 });
-		UICamera.Click(go);
+		PlayerData.GlobalData[(int)DATA_ID_INDEX.SEEK] = new C_SeekData { iGoodWillTimes = 4, iSpiteTimes = 3 };
+		Host.Click("VisitWnd/10020");
 		Assert.Equal("恶意探访次数不足！", LastToast());
-		PlayerData.GlobalData[(int)DATA_ID_INDEX.SEEK] = new C_SeekData { iGoodWillTimes = 5, iSpiteTimes = 3, iAddSpiteTimes = 1 };
-		UICamera.Click(go);
-		Assert.Equal((CMD_GAME.MAIN_G_SEEK, CMD_GAME.SUB_G_SEEK_SPITE), Sent(1));
+		Host.Click("VisitWnd/10002");
+		Assert.Equal((CMD_GAME.MAIN_G_SEEK, CMD_GAME.SUB_G_SEEK_GOODWILL), Sent(1));
 		Assert.Equal(10002u, BitConverter.ToUInt32(Server.Messages[0].Payload, 4));
+		Assert.False(Shown("VisitWnd/10002"));
+		Host.Click("VisitWnd/10004");
+		Assert.Equal("善意探访次数不足！", LastToast());
 
-		item.Init(SeekType.SeekType_Friend, new UserInfo { dwUserID = 10002 });
-		PlayerData.GlobalData[(int)DATA_ID_INDEX.SEEK] = new C_SeekData { iGoodWillTimes = 4 };
-		UICamera.Click(go);
-		Assert.Equal((CMD_GAME.MAIN_G_SEEK, CMD_GAME.SUB_G_SEEK_GOODWILL), Sent(2));
-		BtSeekItem.SeSeekedState();
-		Assert.False(go.activeSelf);
+		PlayerData.GlobalData[(int)DATA_ID_INDEX.SEEK] = new C_SeekData { iSpiteTimes = 3, iAddSpiteTimes = 1 };
+		Host.Click("VisitWnd/10021");
+		Assert.Equal((CMD_GAME.MAIN_G_SEEK, CMD_GAME.SUB_G_SEEK_SPITE), Sent(2));
+		Assert.False(Shown("VisitWnd/10021"));
 	}
 
 	[Fact]
 	public void VisitorRowShowsAndAsksForInfo()
 	{
-		GameObject go = new GameObject("Row", typeof(BoxCollider));
-		new GameObject("LabelName", typeof(UILabel)).transform.SetParent(go.transform);
-		new GameObject("LabelLevel", typeof(UILabel)).transform.SetParent(go.transform);
-		BtnSeekInfo row = go.AddComponent<BtnSeekInfo>();
-		row.mSpSeekBg = new GameObject("Bg").AddComponent<UISprite>();
-		row.mLbSeek = new GameObject("Seek").AddComponent<UILabel>();
-		row.SetPlayerInfo(new UserInfo { dwUserID = 10003, cUserName = "李四", iLevel = 15, iStatus = 1 }, 0);
-		Assert.Equal("李四", Text("Row/LabelName"));
-		Assert.Equal("Lv.15", Text("Row/LabelLevel"));
-		Assert.True(row.mSpSeekBg.gameObject.activeSelf && row.mLbSeek.gameObject.activeSelf);
-		UICamera.Click(go);
+		const string R = "VisitRecordWnd/10003/";
+		Host.StartTown();
+		Host.Click(UI + "FriendButtonList");
+		Host.Click(L + "BtnVisitRecord");
+		Assert.Equal("李四", Text(R + "LabelName"));
+		Assert.Equal("Lv.15", Text(R + "LabelLevel"));
+		Assert.True(Shown(R + "SeekBg") && Shown(R + "LbSeek"));
+		Assert.False(Shown("VisitRecordWnd/10021/SeekBg") || Shown("VisitRecordWnd/10021/LbSeek"));
+		Host.Click("VisitRecordWnd/10003");
 		Assert.Equal((CMD_GAME.MAIN_G_MASTER, CMD_GAME.SUB_G_MASTER_INFO), Sent(1));
 		Assert.Equal(10003u, BitConverter.ToUInt32(Server.Messages[0].Payload, 4));
-		row.SetPlayerInfo(new UserInfo { iStatus = 0 }, 0);
-		Assert.False(row.mSpSeekBg.gameObject.activeSelf || row.mLbSeek.gameObject.activeSelf);
 	}
 }
