@@ -39,7 +39,7 @@ public static class Prefabs
 
 		// 社交
 		{ "DynamicPrefabs/Social/WndSocial", BuildWndSocial },
-		{ "DynamicPrefabs/Social/FriendList", BuildFriendList },
+		{ "DynamicPrefabs/Social/FriendList", Row<UserList> },
 		{ "DynamicPrefabs/Visit/FriendButton", BuildFriendButton },
 		// 探访与探访记录
 		{ "DynamicPrefabs/Visit/VisitWnd", BuildVisitWnd },
@@ -337,18 +337,6 @@ public static class Prefabs
 			Add<UISprite>(wnd.mButtonsUp[i], "Background");
 			Label(wnd.mButtonsUp[i], "Label", texts[6 + i]);
 		}
-		return go;
-	}
-
-	static GameObject BuildFriendList()
-	{
-		GameObject go = Root("FriendList");
-		go.AddComponent<BoxCollider>().size = new Vector3(420, 50, 0);
-		UserList row = go.AddComponent<UserList>();
-		row.mLbName = Label(go, "Name");
-		row.mSelect = Add<UISprite>(go, "Select").gameObject;
-		row.mSelect.SetActive(false);
-		row.mButtons = Child(go, "Buttons");
 		return go;
 	}
 
