@@ -50,6 +50,8 @@ public static class Host
 		PlayerData.MyData[(int)DATA_ID_INDEX.ACTIVITY, 2] = new CMD_G_ActivityData { iID = 2, iType = 7, iState = (int)ENUM_ActiveStatus.ACTIVE_UNCOMPLETE, iPresent = 1 };
 		for (int i = 0; i < 57; i++)
 			PlayerData.MyData[(int)DATA_ID_INDEX.ITEM, i + 1] = new CMD_G_ItemData { iID = 3001, iCount = 1, iIndex = i, iPos = (int)ENUM_EQUIPPOS.PACK };
+		PlayerData.MyData[(int)DATA_ID_INDEX.SKILL, 101] = new CMD_G_SkillData { iID = 101, Used = 1 };
+		PlayerData.MyData[(int)DATA_ID_INDEX.SKILL, 102] = new CMD_G_SkillData { iID = 102 };
 		PlayerData.GlobalData[(int)DATA_ID_INDEX.CUR_ACTIVE_DATA, 1] = new CMD_G_Announcement { iID = 1, cContent = "周末双倍经验" };
 
 		// Functions still locked, with the grade and task that open them.

@@ -17,6 +17,11 @@ public abstract class BaseSlot : Unit
 		Copy,	// 拖出同样的物品，原物品留下
 	}
 
+	// 格子预制体（默认是背包格子）和大小：窗口按大小排列格子，子类各有其值
+	public const string Prefab = "DynamicPrefabs/UIUnit/SiftSlot";
+	public const float Width = 80;
+	public const float Height = 80;
+
 	public BaseObj Obj;
 	public UISprite Back;
 	public bool bActivate = true;

@@ -11,6 +11,8 @@ public class MasterWnd : MonoBehaviour
 	public static string lastWindow;
 
 	public string strPath;
+	// 格子列表：没有子类另列时，列出背包物品
+	public GameObject goList;
 
 	// 已打开同名窗口时只刷新它
 	public static MasterWnd Create(string name, object param = null, AssetBundleLoader.DelegateAdded onFinish = null)
@@ -72,9 +74,24 @@ public class MasterWnd : MonoBehaviour
 		goTip.GetComponentInChildren<UILabel>().text = Item.ColorName(ref it.Base, int.MaxValue) + " X " + it.Data.iCount;
 	}
 
+	// 背包窗口：每个背包物品一个格子
 	protected virtual IEnumerator InitDisplay()
 	{
+		if (goList != null)
+			foreach (CMD_G_ItemData item in PlayerData.MyData.GetDict((int)DATA_ID_INDEX.ITEM).Values)
+				if (item.iPos == (int)ENUM_EQUIPPOS.PACK)
+					AddSlot<SiftSlot>(SiftSlot.Prefab, SiftSlot.Width, SiftSlot.Height).AddObj(item);
 		yield break;
+	}
+
+	// 在 goList 下添加格子，以序号命名，逐行排列，每行最宽 400
+	protected T AddSlot<T>(string prefab, float width, float height) where T : BaseSlot
+	{
+		int i = goList.transform.childCount, columns = (int)(400 / width);
+		GameObject go = AssetBundleLoader.AddChild(goList, prefab, null, null);
+		go.name = i.ToString();
+		go.transform.localPosition = new Vector3(i % columns * width, -(i / columns) * height, 0);
+		return go.GetComponent<T>();
 	}
 
 	public virtual void UpdateDisplay(object obj)

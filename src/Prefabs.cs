@@ -16,7 +16,7 @@ public static class Prefabs
 		// 商店、背包、技能格子
 		{ ShopSlot.Prefab, BuildShopSlot },
 		{ SkillSlot.Prefab, BuildSkillSlot },
-		{ "DynamicPrefabs/UIUnit/SiftSlot", Slot<SiftSlot> },
+		{ SiftSlot.Prefab, Slot<SiftSlot> },
 		{ "DynamicPrefabs/UIUnit/InheritSlot", Slot<InheritSlot> },
 		{ "DynamicPrefabs/UIUnit/GemSlot", Slot<GemSlot> },
 		{ "DynamicPrefabs/UIUnit/Item", BuildObj<Item> },
@@ -26,6 +26,11 @@ public static class Prefabs
 		{ BuyDialog.Prefab, BuildBuyDialog },
 		{ "DynamicPrefabs/WndMall", () => BuildShop<ShopWnd>("WndMall", ShopWnd.ShopType.Mall) },
 		{ "DynamicPrefabs/WndBlack", () => BuildShop<BlackShop>("WndBlack", ShopWnd.ShopType.Black) },
+		// 背包、技能、继承、镶嵌窗口
+		{ "DynamicPrefabs/WndBag", () => BuildList<MasterWnd>("WndBag").gameObject },
+		{ "DynamicPrefabs/WndSkill", () => BuildList<MasterSkill>("WndSkill").gameObject },
+		{ "DynamicPrefabs/WndInherit", BuildInherit },
+		{ "DynamicPrefabs/WndEmbed", BuildEmbed },
 
 		// VIP
 		{ "DynamicPrefabs/VIP/VIPPayPanel", BuildVIPPayPanel },
@@ -164,10 +169,37 @@ public static class Prefabs
 
 	static GameObject BuildShop<T>(string name, ShopWnd.ShopType type) where T : ShopWnd
 	{
-		GameObject go = Root(name);
-		T wnd = go.AddComponent<T>();
+		T wnd = BuildList<T>(name);
 		wnd.Type = type;
-		wnd.goList = Add<UIDraggablePanel>(go, "List").gameObject;
+		return wnd.gameObject;
+	}
+
+	// 带格子列表的窗口
+	static T BuildList<T>(string name) where T : MasterWnd
+	{
+		T wnd = Root(name).AddComponent<T>();
+		wnd.goList = Add<UIDraggablePanel>(wnd.gameObject, "List").gameObject;
+		return wnd;
+	}
+
+	// 继承窗口：背包列表和继承格
+	static GameObject BuildInherit()
+	{
+		GameObject go = BuildList<MasterInherit>("WndInherit").gameObject;
+		AssetBundleLoader.AddChild(go, "DynamicPrefabs/UIUnit/InheritSlot", null, null);
+		return go;
+	}
+
+	// 镶嵌窗口：背包列表和三个宝石孔
+	static GameObject BuildEmbed()
+	{
+		GameObject go = BuildList<MasterEmbed>("WndEmbed").gameObject;
+		for (int i = 0; i < 3; i++)
+		{
+			GemSlot gem = AssetBundleLoader.AddChild(go, "DynamicPrefabs/UIUnit/GemSlot", null, null).GetComponent<GemSlot>();
+			gem.name += i;
+			gem.slotIndex = i;
+		}
 		return go;
 	}
 

@@ -16,7 +16,6 @@ public class ShopWnd : MasterWnd
 	}
 
 	public ShopType Type;
-	public GameObject goList;
 
 	protected override IEnumerator InitDisplay()
 	{
@@ -32,8 +31,8 @@ public class ShopWnd : MasterWnd
 
 	void AddSlot(int name, int id, int count)
 	{
-		GameObject go = AssetBundleLoader.AddChild(goList, ShopSlot.Prefab, null, null);
-		go.name = name.ToString();
-		go.GetComponent<ShopSlot>().AddObj(new CMD_G_ItemData { iID = id, iCount = count, iIndex = (int)Type });
+		ShopSlot slot = AddSlot<ShopSlot>(ShopSlot.Prefab, ShopSlot.Width, ShopSlot.Height);
+		slot.name = name.ToString();
+		slot.AddObj(new CMD_G_ItemData { iID = id, iCount = count, iIndex = (int)Type });
 	}
 }

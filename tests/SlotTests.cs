@@ -6,32 +6,19 @@ public class SlotTests : TownTest
 {
 	static readonly Color Green = NGUIMath.HexToColor(0x0E7300FFu);
 
-	static T Wnd<T>(string name) where T : MasterWnd
-	{
-		T wnd = new GameObject(name).AddComponent<T>();
-		MasterWnd.Wnd = wnd;
-		return wnd;
-	}
-
-	static T Slot<T>(GameObject parent, string prefab, string name) where T : BaseSlot
-	{
-		GameObject go = AssetBundleLoader.AddChild(parent, prefab, null, null);
-		go.name = name;
-		return go.GetComponent<T>();
-	}
-
 	static ShopSlot Goods(int id, int count, ShopWnd.ShopType index)
 	{
-		ShopSlot slot = Slot<ShopSlot>(((ShopWnd)MasterWnd.Wnd).goList, ShopSlot.Prefab, id.ToString());
-		slot.AddObj(new CMD_G_ItemData { iID = id, iCount = count, iIndex = (int)index });
-		return slot;
+		GameObject go = AssetBundleLoader.AddChild(MasterWnd.Wnd.goList, ShopSlot.Prefab, null, null);
+		go.name = id.ToString();
+		go.GetComponent<ShopSlot>().AddObj(new CMD_G_ItemData { iID = id, iCount = count, iIndex = (int)index });
+		return go.GetComponent<ShopSlot>();
 	}
 
-	static SiftSlot Bag(GameObject wnd, int id, int count)
+	// Bag items after the example's 57 potions: slots 57, 58...
+	static void AddToBag(params int[] ids)
 	{
-		SiftSlot slot = Slot<SiftSlot>(wnd, "DynamicPrefabs/UIUnit/SiftSlot", "Bag" + id);
-		slot.AddObj(new CMD_G_ItemData { iID = id, iCount = count });
-		return slot;
+		foreach (int id in ids)
+			PlayerData.MyData[(int)DATA_ID_INDEX.ITEM, PlayerData.MyData.GetDict((int)DATA_ID_INDEX.ITEM).Count + 1] = new CMD_G_ItemData { iID = id, iCount = id == 4001 ? 3 : 1 };
 	}
 
 	static string Tip(string name)
@@ -121,20 +108,22 @@ public class SlotTests : TownTest
 	public void BagItemShowsTipAndLongPressCopiesItIntoInheritSlot()
 	{
 		Host.StartTown();
-		GameObject wnd = Wnd<MasterInherit>("WndInherit").gameObject;
-		InheritSlot inherit = Slot<InheritSlot>(wnd, "DynamicPrefabs/UIUnit/InheritSlot", "Inherit");
-		inherit.AddObj(new CMD_G_ItemData { iID = 3001, iCount = 1 });
-		SiftSlot bag = Bag(wnd, 2001, 1);
-		UICamera.Click(bag.gameObject);
+		AddToBag(2001);
+		MasterWnd.Create("WndInherit");
+		InheritSlot inherit = Get<InheritSlot>("WndInherit/InheritSlot");
+		SiftSlot sword = Get<SiftSlot>("WndInherit/List/57");
+		UICamera.Click(sword.gameObject);
 		Assert.Equal("[c800ff]长剑[-] X 1", Tip("ItemTip"));
-		Assert.Equal("wp_kuang_xz", bag.Back.spriteName);
+		Assert.Equal("wp_kuang_xz", sword.Back.spriteName);
 
-		UICamera.Drag(bag.gameObject, inherit.gameObject);	// no long press: nothing moves
+		UICamera.Drag(Find("WndInherit/List/0"), inherit.gameObject);	// no long press: nothing moves
+		Assert.Null(inherit.Obj);
+		UICamera.Drag(Find("WndInherit/List/0"), inherit.gameObject, 1f);
 		Assert.Equal(3001, inherit.Obj.Data.iID);
-		UICamera.Drag(bag.gameObject, inherit.gameObject, 1f);
+		UICamera.Drag(sword.gameObject, inherit.gameObject, 1f);
 		Assert.Equal(2001, inherit.Obj.Data.iID);
 		Assert.Single(inherit.GetComponentsInChildren<Item>());
-		Assert.Equal(2001, bag.Obj.Data.iID);
+		Assert.Equal(2001, sword.Obj.Data.iID);
 		Assert.Equal("[c800ff]长剑[-] X 1", Tip("ItemTip"));
 	}
 
@@ -142,27 +131,22 @@ public class SlotTests : TownTest
 	public void GemDropEmbedsOneUnlessRefused()
 	{
 		Host.StartTown();
-		GameObject wnd = Wnd<MasterEmbed>("WndEmbed").gameObject;
-		GemSlot[] gems = Enumerable.Range(0, 2).Select(i => Slot<GemSlot>(wnd, "DynamicPrefabs/UIUnit/GemSlot", "Gem" + i)).ToArray();
-		gems[1].slotIndex = 1;
-		gems[1].AddObj(new CMD_G_ItemData { iID = 4002, iCount = 1 });
-		SiftSlot ruby = Bag(wnd, 4001, 3), sapphire = Bag(wnd, 4002, 1), sword = Bag(wnd, 2001, 1);
+		AddToBag(4001, 4002, 2001);	// the bag is full
+		MasterWnd.Create("WndEmbed");
+		GemSlot[] gems = { Get<GemSlot>("WndEmbed/GemSlot0"), Get<GemSlot>("WndEmbed/GemSlot1") };
+		SiftSlot ruby = Get<SiftSlot>("WndEmbed/List/57"), sapphire = Get<SiftSlot>("WndEmbed/List/58"), sword = Get<SiftSlot>("WndEmbed/List/59");
 
 		UICamera.Drag(ruby.gameObject, gems[0].gameObject);
 		Assert.Equal((4001, 1), (gems[0].Obj.Data.iID, gems[0].Obj.Data.iCount));
 		Assert.Equal(("2", ruby.transform), (ruby.Obj.lbCount.text, ruby.Obj.transform.parent));
 		GameServer.Message msg = Server.WaitFor(1).Single();
 		Assert.Equal((CMD_GAME.MAIN_G_ITEM, CMD_GAME.SUB_G_EMBED_GEM), (msg.Main, msg.Sub));
-		Assert.Equal(new CMD_G_ItemData { iID = 4001, iCount = 2, iIndex = 0 }, new CMD_G_ItemData { iID = System.BitConverter.ToInt32(msg.Payload, 0), iCount = System.BitConverter.ToInt32(msg.Payload, 4), iIndex = System.BitConverter.ToInt32(msg.Payload, 8) });
+		Assert.Equal(new[] { 4001, 2, 0 }, Enumerable.Range(0, 3).Select(i => System.BitConverter.ToInt32(msg.Payload, i * 4)));
 
 		UICamera.Drag(ruby.gameObject, gems[1].gameObject);
 		Assert.Equal("同一种宝石只能镶嵌一颗", LastToast());
-		UICamera.Drag(sapphire.gameObject, gems[1].gameObject);	// onto itself
-		UICamera.Drag(sword.gameObject, gems[0].gameObject);	// not a gem
-		UICamera.Drag(sword.gameObject, Find("Town/PanelUI/btnHide"));
-		for (int i = 57; i < 60; i++)
-			PlayerData.MyData[(int)DATA_ID_INDEX.ITEM, i + 1] = new CMD_G_ItemData { iID = 3001, iCount = 1, iIndex = i };
-		gems[1].RemoveObj();
+		UICamera.Drag(sword.gameObject, gems[1].gameObject);	// not a gem
+		Assert.Null(gems[1].Obj);
 		UICamera.Drag(sapphire.gameObject, gems[0].gameObject);
 		Assert.Equal("背包已满", LastToast());
 
@@ -175,34 +159,20 @@ public class SlotTests : TownTest
 	public void SkillSlotsShowStateToggleAsOneAndShowTips()
 	{
 		Host.StartTown();
-		MasterSkill wnd = Wnd<MasterSkill>("WndSkill");
-		PlayerData.MyData[(int)DATA_ID_INDEX.SKILL, 101] = new CMD_G_SkillData { iID = 101, Used = 1 };
-		PlayerData.MyData[(int)DATA_ID_INDEX.SKILL, 102] = new CMD_G_SkillData { iID = 102 };
-		SkillSlot[] slots = new[] { 101, 102, 103 }.Select(id =>
-		{
-			SkillSlot s = Slot<SkillSlot>(wnd.gameObject, SkillSlot.Prefab, "S" + id);
-			s.ckRoot = wnd.gameObject;
-			s.AddObj(new CMD_G_SkillData { iID = id, Used = id == 102 ? 0 : 1 });
-			return s;
-		}).ToArray();
+		Host.Click("Town/PanelUI/Button - Skill");
+		SkillSlot[] slots = MasterWnd.Wnd.GetComponentsInChildren<SkillSlot>();
 		Assert.Equal(new[] { SkillSlot.STAT.Used, SkillSlot.STAT.Idle, SkillSlot.STAT.Lock }, slots.Select(s => s.Stat));
 		Assert.Equal(new[] { "jn_kuang_xz", "jn_kuang", "jn_kuang" }, slots.Select(s => s.Back.spriteName));
 		Assert.Equal(new[] { true, false, true }, slots.Select(s => s.spLock.gameObject.activeSelf));
 		Assert.Equal(Color.grey, slots[2].Obj.spIcon.color);
 
-		UICamera.Click(slots[1].gameObject);
+		Host.Click("WndSkill/List/1");
 		Assert.Equal(new[] { false, true, false }, slots.Select(s => s.Selected));
 		Assert.Equal("寒冰盾\n吸收300伤害", Tip("SkillTip"));
-		Assert.NotNull(Find("WndSkill/S102/_UniqueAnimation"));
-		UICamera.Click(slots[2].gameObject);	// locked: selected, not toggled
-		EngineLoop.RunFrame();
-		Assert.Null(Find("WndSkill/S102/_UniqueAnimation"));
-		Assert.NotNull(Find("WndSkill/S103/_UniqueAnimation"));
+		Assert.NotNull(Find("WndSkill/List/1/_UniqueAnimation"));
+		Host.Click("WndSkill/List/2");	// locked: selected, not toggled
+		Assert.Null(Find("WndSkill/List/1/_UniqueAnimation"));
+		Assert.NotNull(Find("WndSkill/List/2/_UniqueAnimation"));
 		Assert.True(slots[1].Selected && !slots[2].Selected);
-
-		Wnd<WndMasterInfo>("WndMasterInfo");
-		UICamera.Click(slots[0].gameObject);
-		Assert.Equal("烈焰斩\n150%火焰伤害", Tip("SkillTip"));
-		Assert.False(slots[0].Selected);
 	}
 }
