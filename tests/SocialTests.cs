@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Net.Sockets;
 using UnityEngine;
@@ -61,13 +60,7 @@ public class SocialTests : TownTest
 		Host.StartTown();
 		SocialData.mFriendsRequest.Clear();
 		// A second client, sending as the friend 王五, is online.
-		BinaryWriter friend = new BinaryWriter(new TcpClient("localhost", Server.Port).GetStream());
-		byte[] arg = Converter.Struct2Bytes(new CMD_G_Friend_ARG { dwUserID = 10004 });
-		friend.Write((ushort)CMD_GAME.MAIN_G_FRIEND_EVENT);
-		friend.Write((ushort)CMD_GAME.SUB_G_FRIEND_LINE);
-		friend.Write(arg.Length);
-		friend.Write(arg);
-		friend.Flush();
+		GameServer.StandInServer.Write(new TcpClient("localhost", Server.Port).GetStream(), CMD_GAME.MAIN_G_FRIEND_EVENT, CMD_GAME.SUB_G_FRIEND_LINE, Converter.Struct2Bytes(new CMD_G_Friend_ARG { dwUserID = 10004 }));
 		Server.WaitFor(1);
 		Host.Click(UI + "btnFriend");
 		Assert.Equal(new[] { "王五", "安琪", "李四", "张三" }, Rows());

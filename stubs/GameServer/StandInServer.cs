@@ -111,11 +111,17 @@ namespace GameServer
 				answer = msg.Payload;
 			else
 				return;
-			BinaryWriter writer = new BinaryWriter(client.GetStream());
-			writer.Write((ushort)msg.Main);
-			writer.Write((ushort)msg.Sub);
-			writer.Write(answer.Length);
-			writer.Write(answer);
+			Write(client.GetStream(), msg.Main, msg.Sub, answer);
+		}
+
+		// One message as the client writes it: main, sub, length, payload.
+		public static void Write(Stream stream, int main, int sub, byte[] payload)
+		{
+			BinaryWriter writer = new BinaryWriter(stream);
+			writer.Write((ushort)main);
+			writer.Write((ushort)sub);
+			writer.Write(payload.Length);
+			writer.Write(payload);
 			writer.Flush();
 		}
 
