@@ -91,6 +91,8 @@ public class SocialTests : TownTest
 		Assert.False(Shown(W + "ButtonAcceptAll"));
 		Assert.Equal("bt_biaoqian1", Get<UISprite>(W + "1/Background").spriteName);
 		Assert.Equal("Sound/tag_shift", AudioMain.Music.played.Last().name);
+		Host.Click(W + "1");	// the tab shown keeps its list
+		Assert.Equal(new[] { "黑客" }, Rows());
 
 		Host.Click(W + "3");
 		Assert.Equal((CMD_GAME.MAIN_G_CLAN, CMD_GAME.SUB_G_CLAN_LIST_MEMBER), Sent(1));
