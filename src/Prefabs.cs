@@ -384,10 +384,26 @@ public static class Prefabs
 	static GameObject BuildVisitWnd()
 	{
 		GameObject go = Root("VisitWnd");
+		int i = 0;
 		foreach (SeekType type in new[] { SeekType.SeekType_Friend, SeekType.SeekType_Spite })
 			foreach (UserInfo info in PlayerData.GlobalData.GetDict((int)DATA_ID_INDEX.SEEK_FRIEND + (int)type).Values)
-				Button<UIImageButton>(go, info.dwUserID.ToString(), 420, 50).gameObject.AddComponent<BtSeekItem>().Init(type, info);
+			{
+				GameObject row = VisitRow(go, info, i++);
+				row.AddComponent<UIImageButton>();
+				row.AddComponent<BtSeekItem>().Init(type, info);
+			}
 		return go;
+	}
+
+	// 探访与探访记录窗口的一行：名字和等级，第 i 行排在上一行之下
+	static GameObject VisitRow(GameObject parent, UserInfo info, int i)
+	{
+		GameObject row = Child(parent, info.dwUserID.ToString());
+		row.transform.localPosition = new Vector3(0, -53 * i, 0);
+		row.AddComponent<BoxCollider>().size = new Vector3(420, 50, 0);
+		Label(row, "LabelName", info.cUserName);
+		Label(row, "LabelLevel", "Lv." + info.iLevel);
+		return row;
 	}
 
 	// 探访记录窗口：今天的来访者，每人一行
@@ -397,10 +413,7 @@ public static class Prefabs
 		int i = 0;
 		foreach (UserInfo info in PlayerData.GlobalData.GetDict((int)DATA_ID_INDEX.SEEK_RECORD).Values)
 		{
-			GameObject row = Child(go, info.dwUserID.ToString());
-			row.AddComponent<BoxCollider>().size = new Vector3(420, 50, 0);
-			Label(row, "LabelName");
-			Label(row, "LabelLevel");
+			GameObject row = VisitRow(go, info, i);
 			BtnSeekInfo seek = row.AddComponent<BtnSeekInfo>();
 			seek.mSpSeekBg = Add<UISprite>(row, "SeekBg");
 			seek.mLbSeek = Label(row, "LbSeek", "已探访");

@@ -200,6 +200,7 @@ public class SocialTests : TownTest
 		Host.Click(L + "BtnVisit");
 		Assert.False(Shown("VisitWnd/10003"));
 		Assert.True(Shown("VisitWnd/10004") && Shown("VisitWnd/10020"));
+		Assert.Equal(("孙八", "Lv.14", -159f), (Text("VisitWnd/10020/LabelName"), Text("VisitWnd/10020/LabelLevel"), Find("VisitWnd/10020").transform.localPosition.y));
 
 		PlayerData.GlobalData[(int)DATA_ID_INDEX.SEEK] = new C_SeekData { iGoodWillTimes = 4, iSpiteTimes = 3 };
 		Host.Click("VisitWnd/10020");
@@ -228,6 +229,7 @@ public class SocialTests : TownTest
 		Assert.Equal("Lv.15", Text(R + "LabelLevel"));
 		Assert.True(Shown(R + "SeekBg") && Shown(R + "LbSeek"));
 		Assert.False(Shown("VisitRecordWnd/10021/SeekBg") || Shown("VisitRecordWnd/10021/LbSeek"));
+		Assert.Equal(-53f, Find("VisitRecordWnd/10021").transform.localPosition.y);
 		Host.Click("VisitRecordWnd/10003");
 		Assert.Equal((CMD_GAME.MAIN_G_MASTER, CMD_GAME.SUB_G_MASTER_INFO), Sent(1));
 		Assert.Equal(10003u, BitConverter.ToUInt32(Server.Messages[0].Payload, 4));
