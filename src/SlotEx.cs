@@ -121,8 +121,12 @@ public class ShopSlot : ItemSlot
         lbName.text = Item.ColorName(ref itBase, 6);
 
         int onceNum = 1;
-        // Reset per entry because only normal goods set a status.
+        // Reset per entry because each kind of good sets only its own prices and status.
         goodStat = 0;
+        priceGold = priceDiamond = priceItemID = priceItemNum = priceNowGold = priceNowDiamond = 0;
+        icoNowMoney.gameObject.SetActive(false);
+        lbNowPrice.gameObject.SetActive(false);
+        icoDiscount.gameObject.SetActive(false);
 
         //得到原价
         switch (data.iIndex)
@@ -612,6 +616,7 @@ public class SkillSlot : BaseSlot
             {
                 case STAT.Lock:
                     spLock.gameObject.SetActive(true);
+                    spLock.spriteName = lockSprite;
                     break;
                 case STAT.Idle:
                     spLock.gameObject.SetActive(false);
@@ -630,10 +635,12 @@ public class SkillSlot : BaseSlot
 
     public UISprite spLock;
     public UnityEngine.GameObject ckRoot;
+    string lockSprite;
 
     void Awake()
     {
         mvToggle = MoveToggle.None;
+        lockSprite = spLock.spriteName;
     }
 
     protected override void OnClick()

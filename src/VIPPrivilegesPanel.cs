@@ -40,12 +40,13 @@ public class VIPPrivilegesPanel : PopupWnd
 			{
 				m_iTotalPage ++;
 			}
+			int index = i, page = m_iTotalPage;
 			VIPPrivilegeItem.CreateItem(m_PrivilegeList, kNewList.iPriList[i],
 				(GameObject go) => 
 				{
 					 Vector3 pos = go.transform.localPosition;
-					 pos.x = i % m_iItemRow * m_iItemWight + m_iItemRow * m_iItemWight * (m_iTotalPage - 1);
-					 pos.y = -((i - m_iItemRow * m_iItemColumn * (m_iTotalPage - 1)) / m_iItemRow) * m_iItemHeight;
+					 pos.x = index % m_iItemRow * m_iItemWight + m_iItemRow * m_iItemWight * (page - 1);
+					 pos.y = -((index - m_iItemRow * m_iItemColumn * (page - 1)) / m_iItemRow) * m_iItemHeight;
 					 go.transform.localPosition = pos;
 				});
 		}

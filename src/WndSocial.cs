@@ -367,7 +367,7 @@ public class WndSocial : SocialWnd
 
 	/// <summary>
 	/// This returns ids ordered by name under zh-CN culture comparison. Entries that share a name
-	/// collapse to one, keeping the last id seen, so duplicates drop out of the list.
+	/// are all kept, in the order they were seen.
 	/// </summary>
 	public static List<ValueType> SortPinYin(XMap<uint, object> idToNames)
 	{
@@ -375,15 +375,16 @@ public class WndSocial : SocialWnd
 		{
 			return new List<ValueType>();
 		}
-		Dictionary<object, ValueType> dictionary = new Dictionary<object, ValueType>();
+		Dictionary<object, List<ValueType>> dictionary = new Dictionary<object, List<ValueType>>();
 		foreach (KeyValuePair<uint, object> idToName in idToNames)
 		{
 			// Values must be strings; the cast below throws otherwise.
-			dictionary[idToName.Value] = idToName.Key;
+			if (!dictionary.ContainsKey(idToName.Value)) dictionary[idToName.Value] = new List<ValueType>();
+			dictionary[idToName.Value].Add(idToName.Key);
 		}
 		string[] array = new string[dictionary.Count];
 		int num = 0;
-		foreach (KeyValuePair<object, ValueType> item in dictionary)
+		foreach (KeyValuePair<object, List<ValueType>> item in dictionary)
 		{
 			array[num++] = (string)item.Key;
 		}
@@ -391,7 +392,7 @@ public class WndSocial : SocialWnd
 		List<ValueType> list = new List<ValueType>();
 		foreach (string key in array)
 		{
-			list.Add(dictionary[key]);
+			list.AddRange(dictionary[key]);
 		}
 		return list;
 	}

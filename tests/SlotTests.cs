@@ -48,6 +48,10 @@ public class SlotTests : TownTest
 		PlayerData.MyData[(int)DataManager.DataIndex.INDEX_MarketPersonalInfo, 3101] = new CMD_G_MarketPersonalInfo { iGoodsID = 3101, iType = 2, iNum = -50, iNowNum = -30 };
 		ShopSlot personal = Goods(3101, 1, ShopWnd.ShopType.Personal);
 		Assert.Equal(("6折", "30", "50", Green), (Text("WndMall/List/3101/GOMark/Label"), personal.lbNowPrice.text, personal.lbPrice.text, personal.lbNowPrice.color));
+		// Slots reused for a mall good show its price alone.
+		foreach (ShopSlot reused in new[] { stone, personal })
+			reused.AddObj(new CMD_G_ItemData { iID = 3001, iCount = 1, iIndex = (int)ShopWnd.ShopType.Mall });
+		Assert.Equal(("10", "ico_zuanshi", false), (stone.lbPrice.text, stone.icoMoney.spriteName, personal.lbNowPrice.gameObject.activeSelf));
 
 		// Black market: the price of the whole lot.
 		MainUI.UnlockFunc(MainUI.FUNC.ProfiteerModel);
