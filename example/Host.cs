@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Threading;
@@ -87,7 +88,7 @@ public static class Host
 		Loading.NextLevelName = "Town";
 	}
 
-	static void AddFriend(XMap<uint, object> list, uint id, string name, int status)
+	static void AddFriend(Dictionary<uint, object> list, uint id, string name, int status)
 	{
 		list[id] = new CMD_G_FriendData { dwF_UID = id, cF_NickName = name, iF_Status = status };
 	}

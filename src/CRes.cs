@@ -1,7 +1,9 @@
+using System.Collections.Generic;
+
 // 资源图标
 public static class CRes
 {
-	public static XMap<int, string> dictIconName = new XMap<int, string>
+	public static Dictionary<int, string> dictIconName = new Dictionary<int, string>
 	{
 		{ 1, "ico_jinbi" },
 		{ 2, "ico_zuanshi" },

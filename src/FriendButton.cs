@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class FriendButton : MonoBehaviour 
@@ -5,7 +6,7 @@ public class FriendButton : MonoBehaviour
 	/// <summary>
 	/// Sprite names for button types 1 to 3; any other type throws on lookup in InitButton.
 	/// </summary>
-	public static XMap<int, string> IconName = new XMap<int, string>()
+	public static Dictionary<int, string> IconName = new Dictionary<int, string>()
 	{
 		{1, "sys_12"},
 		{2, "sys_38"},

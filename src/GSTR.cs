@@ -1,7 +1,9 @@
+using System.Collections.Generic;
+
 // 文本
 public static class GSTR
 {
-	public static XMap<int, string> dictErrorInfo = new XMap<int, string>
+	public static Dictionary<int, string> dictErrorInfo = new Dictionary<int, string>
 	{
 		{ (int)MasterData.RspResult.PacketIsFull, "背包已满" },
 	};

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class InviteList : UserList
 {
-	public XMap<int, List<string>> mFuncNames = new XMap<int, List<string>>
+	public Dictionary<int, List<string>> mFuncNames = new Dictionary<int, List<string>>
 	{
 
 		{
@@ -19,7 +19,7 @@ public class InviteList : UserList
 
 	};
 
-	public XMap<int, List<string>> mButtonNames = new XMap<int, List<string>>
+	public Dictionary<int, List<string>> mButtonNames = new Dictionary<int, List<string>>
 	{
 
 		{

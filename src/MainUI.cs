@@ -96,7 +96,7 @@ public class MainUI : MonoBehaviour
 	}
 	
 	// 功能提示
-	static readonly XMap< int, string >	dictFuncPrompt = new XMap< int, string >{
+	static readonly Dictionary< int, string >	dictFuncPrompt = new Dictionary< int, string >{
 		{ (int)FUNC.Talent,	"神器" },
 		{ (int)FUNC.Rank,	"称号" },
 		{ (int)FUNC.Enchant,			"附魔" },
@@ -171,7 +171,7 @@ public class MainUI : MonoBehaviour
 			FUNC.Saintess, FUNC.Blacksmith, FUNC.TurnTable
 	};
 
-	static XMap< int, object >	dictAllFunc = new XMap< int,object >();
+	static Dictionary< int, object >	dictAllFunc = new Dictionary< int,object >();
 
 	
 	/// <summary>
@@ -456,7 +456,7 @@ public class MainUI : MonoBehaviour
 				}
                 if( info.go == btnBuffList.gameObject )
 				{
-					XMap<long,ValueType> dict = PlayerData.MyData.GetDict((int)DATA_ID_INDEX.BUFFLIST);
+					Dictionary<long,ValueType> dict = PlayerData.MyData.GetDict((int)DATA_ID_INDEX.BUFFLIST);
 					if(dict != null && dict.Count > 0)
 					{
 						btnBuffList.gameObject.SetActive(true);
@@ -485,7 +485,7 @@ public class MainUI : MonoBehaviour
 				}
 				if( info.go == btnPetBuffList.gameObject )
 				{
-					XMap<long,ValueType> dict = PlayerData.MyData.GetDict((int)DATA_ID_INDEX.PANDORA_BUFFLIST);
+					Dictionary<long,ValueType> dict = PlayerData.MyData.GetDict((int)DATA_ID_INDEX.PANDORA_BUFFLIST);
 					if(dict != null && dict.Count > 0)
 					{
 						btnPetBuffList.gameObject.SetActive(true);
@@ -873,7 +873,7 @@ public class MainUI : MonoBehaviour
 	{
 		UIMainButton b = btnClan as UIMainButton;
 		
-		XMap< long,ValueType > dict = null;
+		Dictionary< long,ValueType > dict = null;
 		if(ClanData.MyData != null)
 		{	
 			// Only a clan leader sees pending invites. Players without a clan see clan records.
@@ -977,7 +977,7 @@ public class MainUI : MonoBehaviour
 		 
 		// The notice text is the concatenated announcements plus the user id, so each account on
 		// the device is tracked separately.
-		XMap< long,ValueType > dict = PlayerData.GlobalData.GetDict ((int)DATA_ID_INDEX.CUR_ACTIVE_DATA);
+		Dictionary< long,ValueType > dict = PlayerData.GlobalData.GetDict ((int)DATA_ID_INDEX.CUR_ACTIVE_DATA);
 		
 		foreach(CMD_G_Announcement p in dict.Values) 
         {
@@ -1129,7 +1129,7 @@ public class MainUI : MonoBehaviour
 	{
 		int iMasterGrade = TownMain.GetMasterInfo().iGrade;
 		
-		XMap< long,ValueType > dictFunc = PlayerData.MyData.GetDict( (int)DATA_ID_INDEX.FUNC );
+		Dictionary< long,ValueType > dictFunc = PlayerData.MyData.GetDict( (int)DATA_ID_INDEX.FUNC );
 		
 		// SetFunc writes into the same FUNC data, so the entries are copied out first rather than
 		// enumerated while that dictionary may change.

@@ -33,15 +33,15 @@ public class PlayerData
 	public static PlayerData MyData = new PlayerData();
 	public static PlayerData GlobalData = new PlayerData();
 
-	readonly Dictionary<int, XMap<long, ValueType>> dictData = new Dictionary<int, XMap<long, ValueType>>();
+	readonly Dictionary<int, Dictionary<long, ValueType>> dictData = new Dictionary<int, Dictionary<long, ValueType>>();
 	readonly Dictionary<int, object> dictSingle = new Dictionary<int, object>();
 
 	// 该索引的数据表，没有数据时为空表
-	public XMap<long, ValueType> GetDict(int index)
+	public Dictionary<long, ValueType> GetDict(int index)
 	{
-		XMap<long, ValueType> dict;
+		Dictionary<long, ValueType> dict;
 		if (!dictData.TryGetValue(index, out dict))
-			dictData[index] = dict = new XMap<long, ValueType>();
+			dictData[index] = dict = new Dictionary<long, ValueType>();
 		return dict;
 	}
 

@@ -14,7 +14,7 @@ public class SortRoom : MonoBehaviour
 
 	public int mSceneID;
 
-	private StrMap<int> mNameToIDs = new StrMap<int>();
+	private Dictionary<string, int> mNameToIDs = new Dictionary<string, int>();
 
 	private void Start()
 	{
@@ -62,10 +62,10 @@ public class SortRoom : MonoBehaviour
 		MasterWnd.UpdateDisplay<WndTeamDuplicate>(mSceneID);
 	}
 
-	public static List<object> SortRoomList(XMap<int, object> data)
+	public static List<object> SortRoomList(Dictionary<int, object> data)
 	{
-		XMap<int, object> xMap = data;
-		XMap<int, List<object>> xMap2 = new XMap<int, List<object>>();
+		Dictionary<int, object> xMap = data;
+		Dictionary<int, List<object>> xMap2 = new Dictionary<int, List<object>>();
 		foreach (KeyValuePair<int, object> item in xMap)
 		{
 			CMD_G_TeamDuplicateRoom cMD_G_TeamDuplicateRoom = (CMD_G_TeamDuplicateRoom)item.Value;
@@ -110,10 +110,10 @@ public class SortRoom : MonoBehaviour
 		return list2;
 	}
 
-	public static List<object> SortByID(XMap<int, object> data, int sceneID)
+	public static List<object> SortByID(Dictionary<int, object> data, int sceneID)
 	{
 		// Filtering works on a copy, so the shared room map is never modified.
-		XMap<int, object> xMap = new XMap<int, object>(data);
+		Dictionary<int, object> xMap = new Dictionary<int, object>(data);
 		List<int> list = new List<int>();
 		foreach (KeyValuePair<int, object> datum in data)
 		{

@@ -1,11 +1,12 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class TeamDuplicateData : MonoBehaviour
 {
-	public static XMap<int, object> mScenesInfo = new XMap<int, object>();
+	public static Dictionary<int, object> mScenesInfo = new Dictionary<int, object>();
 
-	public static XMap<int, object> mRoomList = new XMap<int, object>();
+	public static Dictionary<int, object> mRoomList = new Dictionary<int, object>();
 
 	public static TeamRoomData mTeamRoomData = new TeamRoomData();
 

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 /////////////////////////////////////////////////////
@@ -19,7 +20,7 @@ public class Toast : MonoBehaviour
 	}
 
 	// 按错误码提示
-	public static Toast Error(XMap<int, string> dict, int code)
+	public static Toast Error(Dictionary<int, string> dict, int code)
 	{
 		string text;
 		return Show(dict.TryGetValue(code, out text) ? UILabelEx.Get(text) : UILabelEx.Format("错误 {0}", code));

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /////////////////////////////////////////////////////
@@ -14,7 +15,7 @@ public class Unit : MonoBehaviour
 		public STToggleSkin(string n, string t) { normal = n; toggle = t; }
 	}
 
-	public static XMap<string, object> dictSkin = new XMap<string, object>
+	public static Dictionary<string, object> dictSkin = new Dictionary<string, object>
 	{
 		{ "wp_kuang", new STToggleSkin("wp_kuang", "wp_kuang_xz") },
 		{ "jn_kuang", new STToggleSkin("jn_kuang", "jn_kuang_xz") },

@@ -26,7 +26,7 @@ public class WndSocial : SocialWnd
 	public SocialType mType;
 
 	[HideInInspector]
-	private XMap<int, List<string>> mTypeButtonsDown = new XMap<int, List<string>>
+	private Dictionary<int, List<string>> mTypeButtonsDown = new Dictionary<int, List<string>>
 	{
 
 		{
@@ -187,7 +187,7 @@ public class WndSocial : SocialWnd
 	private IEnumerator initDisplay(bool isReset)
 	{
 		UserList.mSelectUserList = null;
-		XMap<uint, object> friendsData = new XMap<uint, object>();
+		Dictionary<uint, object> friendsData = new Dictionary<uint, object>();
 		switch (mType)
 		{
 			case SocialType.Friend:
@@ -205,10 +205,10 @@ public class WndSocial : SocialWnd
 		}
 		// Bucket 1 is drawn first, then bucket 0, so status-1 entries sit above status-0 ones. An
 		// iF_Status outside 0..1 throws here.
-		XMap<uint, object>[] array = new XMap<uint, object>[2] { new XMap<uint, object>(), new XMap<uint, object>() };
+		Dictionary<uint, object>[] array = new Dictionary<uint, object>[2] { new Dictionary<uint, object>(), new Dictionary<uint, object>() };
 		foreach (KeyValuePair<uint, object> item in friendsData)
 		{
-			XMap<uint, object> xMap = array[((CMD_G_FriendData)item.Value).iF_Status];
+			Dictionary<uint, object> xMap = array[((CMD_G_FriendData)item.Value).iF_Status];
 			uint key = item.Key;
 			CMD_G_FriendData cMD_G_FriendData = (CMD_G_FriendData)item.Value;
 			xMap.Add(key, cMD_G_FriendData.cF_NickName);
@@ -369,7 +369,7 @@ public class WndSocial : SocialWnd
 	/// This returns ids ordered by name under zh-CN culture comparison. Entries that share a name
 	/// are all kept, in the order they were seen.
 	/// </summary>
-	public static List<ValueType> SortPinYin(XMap<uint, object> idToNames)
+	public static List<ValueType> SortPinYin(Dictionary<uint, object> idToNames)
 	{
 		if (idToNames.Count <= 0)
 		{
