@@ -60,16 +60,16 @@ public class InviteList : UserList
 			Toast.Show("玩家" + ChatMessage.GetUserName(mUserData.dwF_UID) + "已在您的房间里!");
 			return;
 		}
-		CMD_G_TeamDuplicateInvitePlayer cMD_G_TeamDuplicateInvitePlayer = default(CMD_G_TeamDuplicateInvitePlayer);
-		cMD_G_TeamDuplicateInvitePlayer.dwUserID = PlayerInfo.m_dwGameID;
-		cMD_G_TeamDuplicateInvitePlayer.dwFirendID = mUserData.dwF_UID;
-		cMD_G_TeamDuplicateInvitePlayer.iRoomID = WndInvite.mRoomID;
-		cMD_G_TeamDuplicateInvitePlayer.iSceneID = WndInvite.mSceneID;
-		cMD_G_TeamDuplicateInvitePlayer.iDifficulty = WndInvite.mDifficulty;
+		CMD_G_TeamDuplicateInvitePlayer invite = default(CMD_G_TeamDuplicateInvitePlayer);
+		invite.dwUserID = PlayerInfo.m_dwGameID;
+		invite.dwFirendID = mUserData.dwF_UID;
+		invite.iRoomID = WndInvite.mRoomID;
+		invite.iSceneID = WndInvite.mSceneID;
+		invite.iDifficulty = WndInvite.mDifficulty;
 		// The current list type is sent with the invite, since both type 22 and type 23 lists use
 		// this button.
-		cMD_G_TeamDuplicateInvitePlayer.iType = (int)mType;
-		byte[] buffer = Converter.Struct2Bytes(cMD_G_TeamDuplicateInvitePlayer);
+		invite.iType = (int)mType;
+		byte[] buffer = Converter.Struct2Bytes(invite);
 		HandleGameNetMessage.SendNetData(buffer, CMD_GAME.MAIN_G_TEAM_DUPLICATE, CMD_GAME.SUB_G_TEAMDUPLICATE_INVITEPLAYER);
 	}
 }

@@ -42,9 +42,9 @@ public class RefreshRoomList : MonoBehaviour
 			case RefreshRoomState.SendRefresh:
 			{
 					mState = RefreshRoomState.WaitMessage;
-					CMD_G_TeamDuplicateEnter cMD_G_TeamDuplicateEnter = default(CMD_G_TeamDuplicateEnter);
-					cMD_G_TeamDuplicateEnter.dwUserID = PlayerInfo.m_dwGameID;
-					byte[] buffer = Converter.Struct2Bytes(cMD_G_TeamDuplicateEnter);
+					CMD_G_TeamDuplicateEnter enter = default(CMD_G_TeamDuplicateEnter);
+					enter.dwUserID = PlayerInfo.m_dwGameID;
+					byte[] buffer = Converter.Struct2Bytes(enter);
 					HandleGameNetMessage.PostNetData(buffer, CMD_GAME.MAIN_G_TEAM_DUPLICATE, CMD_GAME.SUB_G_TEAMDUPLICATE_UPDATROOM);
 					break;
 			}

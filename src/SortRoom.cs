@@ -30,14 +30,14 @@ public class SortRoom : MonoBehaviour
 		mLimitList.items.Add("全部");
 		foreach (KeyValuePair<int, object> item in TeamDuplicateData.mScenesInfo)
 		{
-			G_TeamDuplicate gSC = default(G_TeamDuplicate);
+			G_TeamDuplicate scene = default(G_TeamDuplicate);
 			// A failed lookup is logged but still adds an entry, built from the default struct's
 			// name.
-			if (ScriptInfo.GetTeamDuplicate(((TeamDuplicateSceneData)item.Value).mSceneInfo.iSceneID, 0, ref gSC) <= 0)
+			if (ScriptInfo.GetTeamDuplicate(((TeamDuplicateSceneData)item.Value).mSceneInfo.iSceneID, 0, ref scene) <= 0)
 			{
 				Debug.LogError("读取脚本失败，id = " + ((TeamDuplicateSceneData)item.Value).mSceneInfo.iSceneID);
 			}
-			string text = ChatInput.BytesToString(gSC.cSceneName);
+			string text = ChatInput.BytesToString(scene.cSceneName);
 			mLimitList.items.Add(text);
 			// Scenes that share a display name map to the first id seen.
 			if (!mNameToIDs.ContainsKey(text))
@@ -64,69 +64,68 @@ public class SortRoom : MonoBehaviour
 
 	public static List<object> SortRoomList(Dictionary<int, object> data)
 	{
-		Dictionary<int, object> xMap = data;
-		Dictionary<int, List<object>> xMap2 = new Dictionary<int, List<object>>();
-		foreach (KeyValuePair<int, object> item in xMap)
+		Dictionary<int, List<object>> roomsByKey = new Dictionary<int, List<object>>();
+		foreach (KeyValuePair<int, object> item in data)
 		{
-			CMD_G_TeamDuplicateRoom cMD_G_TeamDuplicateRoom = (CMD_G_TeamDuplicateRoom)item.Value;
+			CMD_G_TeamDuplicateRoom room = (CMD_G_TeamDuplicateRoom)item.Value;
 			// Example: scene 5 with 4 members gets key 10005, while scene 5 with 2 members stays
 			// at 5.
-			int key = cMD_G_TeamDuplicateRoom.iSceneID + ((cMD_G_TeamDuplicateRoom.iCount > 3) ? mSortKey : 0);
-			if (!xMap2.ContainsKey(key))
+			int key = room.iSceneID + ((room.iCount > 3) ? mSortKey : 0);
+			if (!roomsByKey.ContainsKey(key))
 			{
-				xMap2.Add(key, new List<object>());
+				roomsByKey.Add(key, new List<object>());
 			}
-			xMap2[key].Add(item.Value);
+			roomsByKey[key].Add(item.Value);
 		}
-		List<int> list = new List<int>();
-		foreach (KeyValuePair<int, List<object>> item2 in xMap2)
+		List<int> keys = new List<int>();
+		foreach (KeyValuePair<int, List<object>> item in roomsByKey)
 		{
-			list.Add(item2.Key);
+			keys.Add(item.Key);
 		}
-		list.Sort();
-		List<object> list2 = new List<object>();
+		keys.Sort();
+		List<object> sorted = new List<object>();
 		// Rooms that are not full come first, with higher scene ids first. The rooms with more
 		// than 3 members follow in the same order. Order within a key follows map iteration.
-		for (int num = list.Count - 1; num >= 0; num--)
+		for (int i = keys.Count - 1; i >= 0; i--)
 		{
-			if (list[num] < mSortKey)
+			if (keys[i] < mSortKey)
 			{
-				foreach (object item3 in xMap2[list[num]])
+				foreach (object room in roomsByKey[keys[i]])
 				{
-					list2.Add(item3);
+					sorted.Add(room);
 				}
 			}
 		}
-		for (int num2 = list.Count - 1; num2 >= 0; num2--)
+		for (int i = keys.Count - 1; i >= 0; i--)
 		{
-			if (list[num2] >= mSortKey)
+			if (keys[i] >= mSortKey)
 			{
-				foreach (object item4 in xMap2[list[num2]])
+				foreach (object room in roomsByKey[keys[i]])
 				{
-					list2.Add(item4);
+					sorted.Add(room);
 				}
 			}
 		}
-		return list2;
+		return sorted;
 	}
 
 	public static List<object> SortByID(Dictionary<int, object> data, int sceneID)
 	{
 		// Filtering works on a copy, so the shared room map is never modified.
-		Dictionary<int, object> xMap = new Dictionary<int, object>(data);
-		List<int> list = new List<int>();
-		foreach (KeyValuePair<int, object> datum in data)
+		Dictionary<int, object> rooms = new Dictionary<int, object>(data);
+		List<int> otherRooms = new List<int>();
+		foreach (KeyValuePair<int, object> item in data)
 		{
-			CMD_G_TeamDuplicateRoom cMD_G_TeamDuplicateRoom = (CMD_G_TeamDuplicateRoom)datum.Value;
-			if (cMD_G_TeamDuplicateRoom.iSceneID != sceneID)
+			CMD_G_TeamDuplicateRoom room = (CMD_G_TeamDuplicateRoom)item.Value;
+			if (room.iSceneID != sceneID)
 			{
-				list.Add(datum.Key);
+				otherRooms.Add(item.Key);
 			}
 		}
-		foreach (int item in list)
+		foreach (int id in otherRooms)
 		{
-			xMap.Remove(item);
+			rooms.Remove(id);
 		}
-		return SortRoomList(xMap);
+		return SortRoomList(rooms);
 	}
 }

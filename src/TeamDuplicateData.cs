@@ -20,11 +20,11 @@ public class TeamDuplicateData : MonoBehaviour
 		{
 			// The room-list window is checked before the room window, so if both exist the result
 			// is RoomList.
-			if ((UnityEngine.Object)MasterWnd.GetInstance<WndTeamDuplicate>() != (UnityEngine.Object)null)
+			if (MasterWnd.GetInstance<WndTeamDuplicate>() != null)
 			{
 				return TeamWindowEnum.RoomList;
 			}
-			if ((UnityEngine.Object)MasterWnd.GetInstance<WndTeamRoom>() != (UnityEngine.Object)null)
+			if (MasterWnd.GetInstance<WndTeamRoom>() != null)
 			{
 				return TeamWindowEnum.Room;
 			}
@@ -36,13 +36,13 @@ public class TeamDuplicateData : MonoBehaviour
 	{
 		get
 		{
-			G_ValueRange gSC = default(G_ValueRange);
+			G_ValueRange range = default(G_ValueRange);
 			// Value range 1300's minimum is treated as the reward allowance. The remainder is
 			// clamped at zero once the player's fight count exceeds it.
-			ScriptInfo.GetValueRange(1300, ref gSC);
+			ScriptInfo.GetValueRange(1300, ref range);
 			CMD_G_MasterData masterInfo = TownMain.GetMasterInfo();
-			int num = (int)gSC.fMinVal - masterInfo.iTeamDuplicateFightingTimes;
-			return (num >= 0) ? num : 0;
+			int left = (int)range.fMinVal - masterInfo.iTeamDuplicateFightingTimes;
+			return (left >= 0) ? left : 0;
 		}
 	}
 
@@ -66,11 +66,11 @@ public class TeamDuplicateData : MonoBehaviour
 
 	public static void CreateRoom(int sceneID, int difficulty)
 	{
-		CMD_G_TeamDuplicateCreateRoom cMD_G_TeamDuplicateCreateRoom = default(CMD_G_TeamDuplicateCreateRoom);
-		cMD_G_TeamDuplicateCreateRoom.dwUserID = PlayerInfo.m_dwGameID;
-		cMD_G_TeamDuplicateCreateRoom.iSceneID = sceneID;
-		cMD_G_TeamDuplicateCreateRoom.iDifficulty = difficulty;
-		byte[] buffer = Converter.Struct2Bytes(cMD_G_TeamDuplicateCreateRoom);
+		CMD_G_TeamDuplicateCreateRoom createRoom = default(CMD_G_TeamDuplicateCreateRoom);
+		createRoom.dwUserID = PlayerInfo.m_dwGameID;
+		createRoom.iSceneID = sceneID;
+		createRoom.iDifficulty = difficulty;
+		byte[] buffer = Converter.Struct2Bytes(createRoom);
 		HandleGameNetMessage.SendNetData(buffer, CMD_GAME.MAIN_G_TEAM_DUPLICATE, CMD_GAME.SUB_G_TEAMDUPLICATE_CREATEROOM);
 		GuideArrow.Pause();
 	}

@@ -37,8 +37,8 @@ public class VIPPayPanel : PopupWnd
 	// Use this for initialization
 	void Start () 
 	{
-		GlobalMethod.RegistObjectMessage(m_btBuy, base.gameObject, "ClickBuy", UIButtonMessage.Trigger.OnClick, true);
-		GlobalMethod.RegistObjectMessage(m_btClose, base.gameObject, "OnClose", UIButtonMessage.Trigger.OnClick, true);
+		GlobalMethod.RegistObjectMessage(m_btBuy, gameObject, "ClickBuy", UIButtonMessage.Trigger.OnClick, true);
+		GlobalMethod.RegistObjectMessage(m_btClose, gameObject, "OnClose", UIButtonMessage.Trigger.OnClick, true);
 	}
 	
 	// Update is called once per frame

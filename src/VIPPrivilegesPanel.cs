@@ -52,8 +52,8 @@ public class VIPPrivilegesPanel : PopupWnd
 		}
 		
 		OnOpen();
-		GlobalMethod.RegistObjectMessage(m_btExit, base.gameObject, "ClickExit", UIButtonMessage.Trigger.OnClick, true);
-		GlobalMethod.RegistObjectMessage(m_btRightArrow, base.gameObject, "ClickRightArrow", UIButtonMessage.Trigger.OnClick, true);
+		GlobalMethod.RegistObjectMessage(m_btExit, gameObject, "ClickExit", UIButtonMessage.Trigger.OnClick, true);
+		GlobalMethod.RegistObjectMessage(m_btRightArrow, gameObject, "ClickRightArrow", UIButtonMessage.Trigger.OnClick, true);
 	}
 	
 	void ClickExit()

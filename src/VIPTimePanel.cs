@@ -40,7 +40,7 @@ public class VIPTimePanel : MasterWnd
 	
 	void RegisterButtonMsg()
 	{	
-		GlobalMethod.RegistObjectMessage(m_btShowOtherVIP, base.gameObject, "ClickShowOtherPrivilege", UIButtonMessage.Trigger.OnClick, true);
+		GlobalMethod.RegistObjectMessage(m_btShowOtherVIP, gameObject, "ClickShowOtherPrivilege", UIButtonMessage.Trigger.OnClick, true);
 	}
 
 	void SetVipLeftInfo()

@@ -27,7 +27,7 @@ public class VIPUpgradePanel : MasterWnd
 	// Use this for initialization
 	void Start () 
 	{
-		GlobalMethod.RegistObjectMessage(m_btOpen, base.gameObject, "ClickOpen", UIButtonMessage.Trigger.OnClick, true);
+		GlobalMethod.RegistObjectMessage(m_btOpen, gameObject, "ClickOpen", UIButtonMessage.Trigger.OnClick, true);
 	}
 
     /// <summary>
@@ -141,7 +141,7 @@ public class VIPUpgradePanel : MasterWnd
 				(GameObject go) =>
 					{
 						VIPItem item = go.GetComponent<VIPItem>();
-						GlobalMethod.RegistObjectMessage(go, base.gameObject, "ClickVIPItem", 
+						GlobalMethod.RegistObjectMessage(go, gameObject, "ClickVIPItem", 
 						                         UIButtonMessage.Trigger.OnClick, true);
 						// The first item to finish loading becomes the default selection.
 						if(m_cSelectedVIP == null)

@@ -67,7 +67,7 @@ public class WndSocial : SocialWnd
 
 	private void Start()
 	{
-		Unit.CreateSubPanel(base.gameObject);
+		Unit.CreateSubPanel(gameObject);
 		mUserListPos = mUserList.transform.localPosition;
 		mUserListClipRange = mUserList.GetComponent<UIPanel>().clipRange;
 	}
@@ -87,10 +87,9 @@ public class WndSocial : SocialWnd
 	public void InterfaceInit(SocialType type)
 	{
 		mType = type;
-		GameObject[] array = mButtonsDown;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < mButtonsDown.Length; i++)
 		{
-			array[i].SetActive(false);
+			mButtonsDown[i].SetActive(false);
 		}
 		int num = 0;
 		// A type with no entry here shows no bottom buttons and never calls UpdateDisplay, so its
@@ -101,10 +100,10 @@ public class WndSocial : SocialWnd
 			{
 				case SocialType.Friend:
 				{
-						foreach (string item in mTypeButtonsDown[(int)mType])
+						foreach (string handler in mTypeButtonsDown[(int)mType])
 						{
 							mButtonsDown[num].SetActive(true);
-							GlobalMethod.RegistObjectMessage(mButtonsDown[num], base.gameObject, item, UIButtonMessage.Trigger.OnClick);
+							GlobalMethod.RegistObjectMessage(mButtonsDown[num], gameObject, handler, UIButtonMessage.Trigger.OnClick);
 							num++;
 						}
 
@@ -119,11 +118,11 @@ public class WndSocial : SocialWnd
 						{
 							if(SocialData.mFriends.Count > 0)
 							{
-								CMD_G_Friend_ARG cMD_G_Friend_ARG = default(CMD_G_Friend_ARG);
-								cMD_G_Friend_ARG.dwUserID = PlayerInfo.m_dwGameID;
-								cMD_G_Friend_ARG.dwF_UID = 0u;
-								cMD_G_Friend_ARG.cF_NickName = string.Empty;
-								byte[] buffer = Converter.Struct2Bytes(cMD_G_Friend_ARG);
+								CMD_G_Friend_ARG arg = default(CMD_G_Friend_ARG);
+								arg.dwUserID = PlayerInfo.m_dwGameID;
+								arg.dwF_UID = 0u;
+								arg.cF_NickName = string.Empty;
+								byte[] buffer = Converter.Struct2Bytes(arg);
 								HandleGameNetMessage.SendNetData(buffer, CMD_GAME.MAIN_G_FRIEND_EVENT, CMD_GAME.SUB_G_FRIEND_LINE);
 								linkFriend = true;
 							}
@@ -136,10 +135,10 @@ public class WndSocial : SocialWnd
 				}
 				case SocialType.FriendRequest:
 				{
-						foreach (string item2 in mTypeButtonsDown[(int)mType])
+						foreach (string handler in mTypeButtonsDown[(int)mType])
 						{
 							mButtonsDown[2 + num].SetActive(true);
-							GlobalMethod.RegistObjectMessage(mButtonsDown[2 + num], base.gameObject, item2, UIButtonMessage.Trigger.OnClick);
+							GlobalMethod.RegistObjectMessage(mButtonsDown[2 + num], gameObject, handler, UIButtonMessage.Trigger.OnClick);
 							num++;
 						}
 						UpdateDisplay();
@@ -147,7 +146,7 @@ public class WndSocial : SocialWnd
 				}
 				case SocialType.Team:
 					mButtonsDown[4].SetActive(true);
-					GlobalMethod.RegistObjectMessage(mButtonsDown[4], base.gameObject, mTypeButtonsDown[3][0], UIButtonMessage.Trigger.OnClick);
+					GlobalMethod.RegistObjectMessage(mButtonsDown[4], gameObject, mTypeButtonsDown[3][0], UIButtonMessage.Trigger.OnClick);
 					// When the clan member list is not loaded yet, this requests it and skips
 					// drawing for now.
 					if (btEntrySocial.GetClanData())
@@ -157,15 +156,14 @@ public class WndSocial : SocialWnd
 					break;
 				case SocialType.BlackList:
 					mButtonsDown[5].SetActive(true);
-					GlobalMethod.RegistObjectMessage(mButtonsDown[5], base.gameObject, mTypeButtonsDown[1][0], UIButtonMessage.Trigger.OnClick);
+					GlobalMethod.RegistObjectMessage(mButtonsDown[5], gameObject, mTypeButtonsDown[1][0], UIButtonMessage.Trigger.OnClick);
 					UpdateDisplay();
 					break;
 			}
 		}
-		GameObject[] array2 = mButtonsUp;
-		foreach (GameObject go in array2)
+		foreach (GameObject go in mButtonsUp)
 		{
-			GlobalMethod.RegistObjectMessage(go, base.gameObject, "ButtonChangeType", UIButtonMessage.Trigger.OnClick);
+			GlobalMethod.RegistObjectMessage(go, gameObject, "ButtonChangeType", UIButtonMessage.Trigger.OnClick);
 			go.transform.FindChild("Background").GetComponent<UISprite>().spriteName = mButtonUpSpriteName[0];
 		}
 		// mButtonsUp is indexed by SocialType, so the tab order must match the enum values.
@@ -205,19 +203,17 @@ public class WndSocial : SocialWnd
 		}
 		// Bucket 1 is drawn first, then bucket 0, so status-1 entries sit above status-0 ones. An
 		// iF_Status outside 0..1 throws here.
-		Dictionary<uint, object>[] array = new Dictionary<uint, object>[2] { new Dictionary<uint, object>(), new Dictionary<uint, object>() };
+		Dictionary<uint, object>[] namesByStatus = new Dictionary<uint, object>[2] { new Dictionary<uint, object>(), new Dictionary<uint, object>() };
 		foreach (KeyValuePair<uint, object> item in friendsData)
 		{
-			Dictionary<uint, object> xMap = array[((CMD_G_FriendData)item.Value).iF_Status];
-			uint key = item.Key;
-			CMD_G_FriendData cMD_G_FriendData = (CMD_G_FriendData)item.Value;
-			xMap.Add(key, cMD_G_FriendData.cF_NickName);
+			CMD_G_FriendData friend = (CMD_G_FriendData)item.Value;
+			namesByStatus[friend.iF_Status].Add(item.Key, friend.cF_NickName);
 		}
 		int pos = 0;
 		int index = 0;
 		for (int i = 1; i >= 0; i--)
 		{
-			List<ValueType> sortIdList = SortPinYin(array[i]);
+			List<ValueType> sortIdList = SortPinYin(namesByStatus[i]);
 			int j = 0;
 			while (j < sortIdList.Count)
 			{
@@ -234,7 +230,7 @@ public class WndSocial : SocialWnd
 				}
 				uint id = (uint)sortIdList[j];
 				user.name = ((CMD_G_FriendData)friendsData[id]).dwF_UID.ToString();
-				user.Create(mType, (CMD_G_FriendData)friendsData[id], ((CMD_G_FriendData)friendsData[id]).iF_Status > 0 ? true : false);
+				user.Create(mType, (CMD_G_FriendData)friendsData[id], ((CMD_G_FriendData)friendsData[id]).iF_Status > 0);
 				index++;
 				if (user.gameObject.activeSelf)
 				{
@@ -243,8 +239,7 @@ public class WndSocial : SocialWnd
 					user.cachedTransform.localPosition = new Vector3(206f, -25 - pos++ * 53, 0f);
 				}
 				yield return 1;
-				int num = j + 1;
-				j = num;
+				j++;
 			}
 		}
 		// Pooled rows beyond the current count are hidden rather than destroyed.
@@ -309,11 +304,11 @@ public class WndSocial : SocialWnd
 			Toast.Show(UILabelEx.Get("当前无好友请求"));
 			return;
 		}
-		CMD_G_Friend_ARG cMD_G_Friend_ARG = default(CMD_G_Friend_ARG);
-		cMD_G_Friend_ARG.dwUserID = PlayerInfo.m_dwGameID;
-		cMD_G_Friend_ARG.dwF_UID = 0u;
-		cMD_G_Friend_ARG.cF_NickName = string.Empty;
-		byte[] buffer = Converter.Struct2Bytes(cMD_G_Friend_ARG);
+		CMD_G_Friend_ARG arg = default(CMD_G_Friend_ARG);
+		arg.dwUserID = PlayerInfo.m_dwGameID;
+		arg.dwF_UID = 0u;
+		arg.cF_NickName = string.Empty;
+		byte[] buffer = Converter.Struct2Bytes(arg);
 		HandleGameNetMessage.SendNetData(buffer, CMD_GAME.MAIN_G_FRIEND_EVENT, CMD_GAME.SUB_G_FRIEND_ACCEPT);
 	}
 
@@ -325,11 +320,11 @@ public class WndSocial : SocialWnd
 			Toast.Show(UILabelEx.Get("当前无好友请求"));
 			return;
 		}
-		CMD_G_Friend_ARG cMD_G_Friend_ARG = default(CMD_G_Friend_ARG);
-		cMD_G_Friend_ARG.dwUserID = PlayerInfo.m_dwGameID;
-		cMD_G_Friend_ARG.dwF_UID = 0u;
-		cMD_G_Friend_ARG.cF_NickName = string.Empty;
-		byte[] buffer = Converter.Struct2Bytes(cMD_G_Friend_ARG);
+		CMD_G_Friend_ARG arg = default(CMD_G_Friend_ARG);
+		arg.dwUserID = PlayerInfo.m_dwGameID;
+		arg.dwF_UID = 0u;
+		arg.cF_NickName = string.Empty;
+		byte[] buffer = Converter.Struct2Bytes(arg);
 		HandleGameNetMessage.SendNetData(buffer, CMD_GAME.MAIN_G_FRIEND_EVENT, CMD_GAME.SUB_G_FRIEND_REJECT);
 	}
 
@@ -375,24 +370,24 @@ public class WndSocial : SocialWnd
 		{
 			return new List<ValueType>();
 		}
-		Dictionary<object, List<ValueType>> dictionary = new Dictionary<object, List<ValueType>>();
+		Dictionary<object, List<ValueType>> idsByName = new Dictionary<object, List<ValueType>>();
 		foreach (KeyValuePair<uint, object> idToName in idToNames)
 		{
 			// Values must be strings; the cast below throws otherwise.
-			if (!dictionary.ContainsKey(idToName.Value)) dictionary[idToName.Value] = new List<ValueType>();
-			dictionary[idToName.Value].Add(idToName.Key);
+			if (!idsByName.ContainsKey(idToName.Value)) idsByName[idToName.Value] = new List<ValueType>();
+			idsByName[idToName.Value].Add(idToName.Key);
 		}
-		string[] array = new string[dictionary.Count];
+		string[] names = new string[idsByName.Count];
 		int num = 0;
-		foreach (KeyValuePair<object, List<ValueType>> item in dictionary)
+		foreach (KeyValuePair<object, List<ValueType>> item in idsByName)
 		{
-			array[num++] = (string)item.Key;
+			names[num++] = (string)item.Key;
 		}
-		Array.Sort(array, StringComparer.Create(CultureInfo.GetCultureInfo("zh-CN"), false));
+		Array.Sort(names, StringComparer.Create(CultureInfo.GetCultureInfo("zh-CN"), false));
 		List<ValueType> list = new List<ValueType>();
-		foreach (string key in array)
+		foreach (string key in names)
 		{
-			list.AddRange(dictionary[key]);
+			list.AddRange(idsByName[key]);
 		}
 		return list;
 	}
