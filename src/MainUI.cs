@@ -665,7 +665,7 @@ public class MainUI : MonoBehaviour
 		ScriptInfo.GetMasterExperience( TownMain.MasterInfo.iGrade + 1, ref tempInfo );
 		if(tempInfo.iMaxExp != 0)
 		{
-			sldExp.sliderValue = (float)(TownMain.MasterInfo.iGradeXp) / (float)(-tempInfo.iMaxExp);
+			sldExp.sliderValue = (float)TownMain.MasterInfo.iGradeXp / -tempInfo.iMaxExp;
 		}else
 		{
 			sldExp.sliderValue = 0;
@@ -797,7 +797,7 @@ public class MainUI : MonoBehaviour
 		MasterWnd.CreateNew ("WndActiveNoctice", null, null);
 		SetActivityNocticeEffect(ActivityNoctice.gameObject, false);
 		byte[] b = new byte[1];
-		b[0] = (byte)1;
+		b[0] = 1;
 		// Marks the current notice as viewed; CalcActivityNoticeStatus reads this flag.
 		ToolFile.SaveByte("", "ActivityNoticeInfo", b);
 	}
@@ -968,10 +968,8 @@ public class MainUI : MonoBehaviour
 	
 	public bool CalcActivityNoticeStatus()
 	{
-		byte[] b = new byte[1];
-		b[0] = (byte)0;
 		//判断是否点击信息
-		b = ToolFile.ReadByte("", "ActivityNoticeInfo");
+		byte[] b = ToolFile.ReadByte("", "ActivityNoticeInfo");
 		string content = string.Empty;
 		bool bEqual = false;
 		 
@@ -987,10 +985,8 @@ public class MainUI : MonoBehaviour
 		content = content + srv.dwUserID.ToString();
 		
 		
-		byte[] cByteContent = new byte[4096];
-		cByteContent  = System.Text.Encoding.UTF8.GetBytes(content); 
-		byte[] cByteSrcContent = new byte[4096];
-		cByteSrcContent = ToolFile.ReadByte("", "ActivityNoticeDesc");		
+		byte[] cByteContent = System.Text.Encoding.UTF8.GetBytes(content); 
+		byte[] cByteSrcContent = ToolFile.ReadByte("", "ActivityNoticeDesc");		
 		if(cByteSrcContent != null)
 		{
 			string SrcContent = ChatInput.BytesToString(cByteSrcContent);
@@ -1031,7 +1027,7 @@ public class MainUI : MonoBehaviour
 		{
 			SetActivityNocticeEffect(ActivityNoctice.gameObject, true);
 			byte[] a = new byte[1];
-			a[0] = (byte)0;
+			a[0] = 0;
 			ToolFile.SaveByte("", "ActivityNoticeInfo", a);
 		}
 		
@@ -1117,7 +1113,7 @@ public class MainUI : MonoBehaviour
 		CMD_G_EnterTown_Others_Suc srv = (CMD_G_EnterTown_Others_Suc)PlayerData.GlobalData[ (int)DATA_ID_INDEX.OTHERTOWNINFO ];
 		foreach( int v in srv.iOpenFunction)
 		{
-			if ((int)(f) == (int)(v))
+			if ((int)f == v)
 				return true;
 		}
 		if(f == MainUI.FUNC.Sage)
