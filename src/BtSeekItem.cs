@@ -8,7 +8,7 @@ public class BtSeekItem : MonoBehaviour
 	uint muiSeekUserId;
 	SeekType mSeekType;
 	/// <summary>
-	/// Remembers the last clicked item so SeSeekedState can hide it once the server confirms the
+	/// Remembers the last clicked item so SetSeekedState can hide it once the server confirms the
 	/// visit.
 	/// </summary>
 	public static GameObject mObjCurItem;
@@ -94,7 +94,7 @@ public class BtSeekItem : MonoBehaviour
 		}
 	}
 	
-	public static void SeSeekedState()
+	public static void SetSeekedState()
 	{
 		if(mObjCurItem != null)
 		{

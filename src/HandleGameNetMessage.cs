@@ -124,6 +124,6 @@ public static class HandleGameNetMessage
 		else
 			seekData.iSpiteTimes++;
 		PlayerData.GlobalData[(int)DATA_ID_INDEX.SEEK] = seekData;
-		BtSeekItem.SeSeekedState();
+		BtSeekItem.SetSeekedState();
 	}
 }

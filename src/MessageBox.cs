@@ -40,7 +40,7 @@ public class MessageBox : MonoBehaviour
 	}
 
 	// 钻石不足：确定后前往充值
-	public static void ShosLackDiamond(string text)
+	public static void ShowLackDiamond(string text)
 	{
 		MessageBox box = Show(MB.YN, "钻石不足&" + text + "，是否前往充值？");
 		box.mTarget = box.gameObject;

@@ -187,11 +187,11 @@ public class ShopSlot : ItemSlot
                             // Discount shown in tenths of the original price, rounded to one
                             // decimal. For example, now 30 and originally 50 gives 30 / 50 * 10 =
                             // 6, shown as "6折".
-                            double discout = System.Math.Round(((Mathf.Abs(pData.iNowNum)) / ((double)(Mathf.Abs(pData.iNum))) * 10), 1);
+                            double discount = System.Math.Round(((Mathf.Abs(pData.iNowNum)) / ((double)(Mathf.Abs(pData.iNum))) * 10), 1);
                             // Floors the label at 1. For example, 3 against 100 gives 0.3, which
                             // is shown as "1折".
-                            discout = discout < 1.0d ? 1.0d : discout;
-                            goMark.gameObject.GetComponentInChildren<UILabel>().text = discout.ToString() + "折";
+                            discount = discount < 1.0d ? 1.0d : discount;
+                            goMark.gameObject.GetComponentInChildren<UILabel>().text = discount.ToString() + "折";
                         }
                     }
 
@@ -404,7 +404,7 @@ public class ShopSlot : ItemSlot
 
         if (lackDiamond < 0)
         {
-            MessageBox.ShosLackDiamond("缺少 " + -lackDiamond + " 钻石");
+            MessageBox.ShowLackDiamond("缺少 " + -lackDiamond + " 钻石");
             return;
         }
 
@@ -533,7 +533,7 @@ public class SiftSlot : ItemSlot
                     {
                         // Replacing a gem needs a free bag slot for the removed one. With a full
                         // bag the drop is refused.
-                        if (MasterItem.SearchEmptySlot((int)MasterItem.Capcity) == 0)
+                        if (MasterItem.SearchEmptySlot(MasterItem.Capcity) == 0)
                         {
                             Toast.Error(GSTR.dictErrorInfo, (int)MasterData.RspResult.PacketIsFull);
                             PutObj(myIt);

@@ -55,7 +55,7 @@ public class TeamDuplicateData : MonoBehaviour
 	{
 	}
 
-	public static bool IsRoomExit(int id)
+	public static bool IsRoomExist(int id)
 	{
 		if (mRoomList.ContainsKey(id))
 		{

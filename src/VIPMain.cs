@@ -16,7 +16,7 @@ public static class VIPMain
 		return string.Join("\n", desc);
 	}
 
-	public static int GetVipRrivilegeCount(int iGrade)
+	public static int GetVipPrivilegeCount(int iGrade)
 	{
 		G_VipPriList list = new G_VipPriList();
 		ScriptInfo.GetVipPriList(iGrade, ref list);

@@ -188,7 +188,7 @@ public class VIPPayPanel : PopupWnd
 			}
 			else
 			{
-				MessageBox.ShosLackDiamond("钻石不足");
+				MessageBox.ShowLackDiamond("钻石不足");
 			}
 		}
 		else if(m_iVipGrade == VIP5)
@@ -211,7 +211,7 @@ public class VIPPayPanel : PopupWnd
 			}
 			else
 			{
-				MessageBox.ShosLackDiamond("钻石不足");
+				MessageBox.ShowLackDiamond("钻石不足");
 			}
 		}
 		else if(m_bNomal)
@@ -222,7 +222,7 @@ public class VIPPayPanel : PopupWnd
 			}
 			else
 			{
-				MessageBox.ShosLackDiamond("钻石不足");
+				MessageBox.ShowLackDiamond("钻石不足");
 			}
 		}
 		else
@@ -238,7 +238,7 @@ public class VIPPayPanel : PopupWnd
 				}
 				else
 				{
-					MessageBox.ShosLackDiamond("钻石不足");
+					MessageBox.ShowLackDiamond("钻石不足");
 				}
 			}
 			else
@@ -249,7 +249,7 @@ public class VIPPayPanel : PopupWnd
 				}
 				else
 				{
-					MessageBox.ShosLackDiamond("钻石不足");
+					MessageBox.ShowLackDiamond("钻石不足");
 				}
 			}
 		}

@@ -10,7 +10,7 @@ public class VIPPrivilegesPanel : PopupWnd
 	public GameObject m_btRightArrow;
 
 	int m_iTotalPage;
-	int m_iItemWight = 120;
+	int m_iItemWidth = 120;
 	int m_iItemHeight = 120;
 	int m_iItemRow = 1;
 	int m_iItemColumn = 1;
@@ -45,7 +45,7 @@ public class VIPPrivilegesPanel : PopupWnd
 				(GameObject go) => 
 				{
 					 Vector3 pos = go.transform.localPosition;
-					 pos.x = index % m_iItemRow * m_iItemWight + m_iItemRow * m_iItemWight * (page - 1);
+					 pos.x = index % m_iItemRow * m_iItemWidth + m_iItemRow * m_iItemWidth * (page - 1);
 					 pos.y = -((index - m_iItemRow * m_iItemColumn * (page - 1)) / m_iItemRow) * m_iItemHeight;
 					 go.transform.localPosition = pos;
 				});

@@ -68,14 +68,14 @@ public class VIPTimePanel : MasterWnd
 		
 		// A gift ID of zero is treated as already claimed today; the grade's default gift is then
 		// shown instead.
-		int iGiftY = VIPData.GetGiftID();
-		if(iGiftY == 0)
+		int iGiftID = VIPData.GetGiftID();
+		if(iGiftID == 0)
 		{
-			iGiftY = VIPData.GetVipType().iGiftID;
+			iGiftID = VIPData.GetVipType().iGiftID;
 		}
 		
 		CMD_G_ItemData item = new CMD_G_ItemData();
-		item.iID = iGiftY;
+		item.iID = iGiftID;
 		item.iCount = 1;
 		m_itemSlot.AddObj(item);
 	}
@@ -148,7 +148,7 @@ public class VIPTimePanel : MasterWnd
 		nomal.iCount = info.iDiamond;
 		m_propDiamond.SetInfoNew(nomal,0,0,string.Empty);
 		
-		m_priCount.SetValue(VIPMain.GetVipRrivilegeCount(VIPData.GetGrade()).ToString());
+		m_priCount.SetValue(VIPMain.GetVipPrivilegeCount(VIPData.GetGrade()).ToString());
 		
 		SetVipLeftInfo();
 		

@@ -65,7 +65,7 @@ public class VIPUpgradePanel : MasterWnd
 		m_lbVipName.text = UILabelEx.Format("{0}特权:", 
 			UILabelEx.Get(Converter.RealTrim(kNewVipType.cName)));
 		m_lbPriInfo.text = VIPMain.GetVipPrivilegeDesc(m_iVipGrade);
-		m_numPri.SetValue(VIPMain.GetVipRrivilegeCount(m_iVipGrade).ToString());
+		m_numPri.SetValue(VIPMain.GetVipPrivilegeCount(m_iVipGrade).ToString());
 		
 		m_giftSlot.RemoveObj();
 		

@@ -93,8 +93,8 @@ public class TeamDuplicateTests : TownTest
 		Assert.Equal((CMD_GAME.MAIN_G_TEAM_DUPLICATE, CMD_GAME.SUB_G_TEAMDUPLICATE_CREATEROOM), (Server.WaitFor(1)[0].Main, Server.Messages[0].Sub));
 		Assert.Equal(new[] { (int)Host.UserID, 102, 1 }, new[] { 0, 4, 8 }.Select(o => Int(1, o)));
 		Assert.False(GuideArrow.mArrow.activeSelf);
-		Assert.True(TeamDuplicateData.IsRoomExit(3));
-		Assert.False(TeamDuplicateData.IsRoomExit(9));
+		Assert.True(TeamDuplicateData.IsRoomExist(3));
+		Assert.False(TeamDuplicateData.IsRoomExist(9));
 
 		SetMe(m => { m.iTeamDuplicateFightingTimes = 1; return m; });
 		Assert.Equal(2, TeamDuplicateData.mRewardCount);
