@@ -53,7 +53,7 @@ public class BtSeekItem : MonoBehaviour
 	
 	void OnClick()
 	{
-		C_SeekData seekData = (C_SeekData)PlayerData.GlobalData[33];
+		C_SeekData seekData = (C_SeekData)PlayerData.GlobalData[(int)DATA_ID_INDEX.SEEK];
 
 		mObjCurItem = this.gameObject;
 		CMD_G_Seek seek = new CMD_G_Seek();

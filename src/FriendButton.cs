@@ -8,9 +8,9 @@ public class FriendButton : MonoBehaviour
 	/// </summary>
 	public static Dictionary<int, string> IconName = new Dictionary<int, string>()
 	{
-		{1, "sys_12"},
-		{2, "sys_38"},
-		{3, "sys_39"},
+		{(int)E_FriendBT.E_FriendBT_FRIEND, "sys_12"},
+		{(int)E_FriendBT.E_FriendBT_VISIT, "sys_38"},
+		{(int)E_FriendBT.E_FriendBT_RECORD, "sys_39"},
 	};
 
 	public UISprite m_spIcon;

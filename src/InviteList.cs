@@ -8,12 +8,12 @@ public class InviteList : UserList
 	{
 
 		{
-			22,
+			(int)SocialType.InviteFriend,
 			new List<string> { "ButtonInviteFighting" }
 		},
 
 		{
-			23,
+			(int)SocialType.InviteClan,
 			new List<string> { "ButtonInviteFighting" }
 		}
 
@@ -23,12 +23,12 @@ public class InviteList : UserList
 	{
 
 		{
-			22,
+			(int)SocialType.InviteFriend,
 			new List<string> { "邀请" }
 		},
 
 		{
-			23,
+			(int)SocialType.InviteClan,
 			new List<string> { "邀请" }
 		}
 
@@ -44,7 +44,7 @@ public class InviteList : UserList
 
 	/// <summary>
 	/// The func and button list arguments are ignored; names are always taken from the maps keyed
-	/// by type. A type other than 22 or 23 throws on lookup.
+	/// by type. A type other than InviteFriend or InviteClan throws on lookup.
 	/// </summary>
 	public override void Create(SocialType type, CMD_G_FriendData friendData, bool bLine = true, List<string> funcNameList = null, List<string> buttonNameList = null)
 	{
@@ -66,8 +66,8 @@ public class InviteList : UserList
 		invite.iRoomID = WndInvite.mRoomID;
 		invite.iSceneID = WndInvite.mSceneID;
 		invite.iDifficulty = WndInvite.mDifficulty;
-		// The current list type is sent with the invite, since both type 22 and type 23 lists use
-		// this button.
+		// The current list type is sent with the invite, since both the InviteFriend and InviteClan
+		// lists use this button.
 		invite.iType = (int)mType;
 		byte[] buffer = Converter.Struct2Bytes(invite);
 		HandleGameNetMessage.SendNetData(buffer, CMD_GAME.MAIN_G_TEAM_DUPLICATE, CMD_GAME.SUB_G_TEAMDUPLICATE_INVITEPLAYER);

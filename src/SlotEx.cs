@@ -718,9 +718,9 @@ public class SkillSlot : BaseSlot
         {
             Ret = base.AddObj(skillData, parent);
 
-            // In the skill window, a skill the player has no data for, under index 5, is shown as
-            // locked even when it is marked used.
-            if (MasterWnd.Wnd is MasterSkill && !PlayerData.MyData.hasData(5, skillData.iID))
+            // In the skill window, a skill the player has no data for is shown as locked even when
+            // it is marked used.
+            if (MasterWnd.Wnd is MasterSkill && !PlayerData.MyData.hasData((int)DATA_ID_INDEX.SKILL, skillData.iID))
             {
                 Stat = STAT.Lock;
             }

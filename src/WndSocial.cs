@@ -30,22 +30,22 @@ public class WndSocial : SocialWnd
 	{
 
 		{
-			0,
+			(int)SocialType.Friend,
 			new List<string> { "ButtonPush", "ButtonFind" }
 		},
 
 		{
-			2,
+			(int)SocialType.FriendRequest,
 			new List<string> { "ButtonAcceptAll", "ButtonRefuseAll" }
 		},
 
 		{
-			3,
+			(int)SocialType.Team,
 			new List<string> { "ButtonTeamChat" }
 		},
 
 		{
-			1,
+			(int)SocialType.BlackList,
 			new List<string> { "ButtonAddBackList" }
 		}
 
@@ -146,7 +146,7 @@ public class WndSocial : SocialWnd
 				}
 				case SocialType.Team:
 					mButtonsDown[4].SetActive(true);
-					GlobalMethod.RegistObjectMessage(mButtonsDown[4], gameObject, mTypeButtonsDown[3][0], UIButtonMessage.Trigger.OnClick);
+					GlobalMethod.RegistObjectMessage(mButtonsDown[4], gameObject, mTypeButtonsDown[(int)SocialType.Team][0], UIButtonMessage.Trigger.OnClick);
 					// When the clan member list is not loaded yet, this requests it and skips
 					// drawing for now.
 					if (btEntrySocial.GetClanData())
@@ -156,7 +156,7 @@ public class WndSocial : SocialWnd
 					break;
 				case SocialType.BlackList:
 					mButtonsDown[5].SetActive(true);
-					GlobalMethod.RegistObjectMessage(mButtonsDown[5], gameObject, mTypeButtonsDown[1][0], UIButtonMessage.Trigger.OnClick);
+					GlobalMethod.RegistObjectMessage(mButtonsDown[5], gameObject, mTypeButtonsDown[(int)SocialType.BlackList][0], UIButtonMessage.Trigger.OnClick);
 					UpdateDisplay();
 					break;
 			}

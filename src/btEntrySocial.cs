@@ -26,12 +26,12 @@ public class btEntrySocial : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Returns false only while clan data exists but lacks member data (flag 6), and sends a
+	/// Returns false only while clan data exists but lacks member data, and sends a
 	/// request for it. A null ClanData.MyData counts as ready.
 	/// </summary>
 	public static bool GetClanData()
 	{
-		if (null != ClanData.MyData && !ClanData.MyData.hasData(6))
+		if (null != ClanData.MyData && !ClanData.MyData.hasData((int)DATA_ID_INDEX.CLAN_MEMBER))
 		{
 			ClanEventSender.Sender.SendClanListMember();
 			return false;
